@@ -1,0 +1,11 @@
+public enum AudioCategory
+{
+    None = -1,
+
+    Music,
+    Sfx,
+    Menu,
+    Gui,
+
+    Count
+}

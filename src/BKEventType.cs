@@ -1,0 +1,24 @@
+public enum BKEventType
+{
+    Pause,
+    Unpause,
+    Back,
+    Next,
+    QuitGame,
+    ShowCredits,
+    BackToMenu,
+    PlayAgain,
+    LoadingComplete,
+    PanelTransitionOutComplete,
+    PanelTransitionInComplete,
+    CarouselPrevious,
+    CarouselNext,
+    PanelHiden,
+    PanelShown,
+    Custom,
+    Continue,
+    LaunchGameMode,
+    Show,
+    Dismiss,
+    Skip
+}

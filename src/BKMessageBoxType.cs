@@ -1,0 +1,7 @@
+public enum BKMessageBoxType
+{
+    MBT_NoButton,
+    MBT_OK,
+    MBT_YesNo,
+    MBT_None
+}

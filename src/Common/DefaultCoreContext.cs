@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Common
+{
+    class DefaultCoreContext : GameContext
+    {
+        private ContextSettings mSettings;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common
+{
+    internal class FallbackGameMode : ContextSettings
+    {
+        public FallbackGameMode()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Common
+{
+    internal interface IXmlPersistable
+    {
+        void Load(TinyXmlReader reader);
+        void Save(TinyXmlWriter writer);
+    }
+}

@@ -1,0 +1,6 @@
+public enum EDefaultGameMode
+{
+    None,
+    Default,
+    Menu
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IFinishLineCallBack
+{
+    int NotifyFinishLineTriggered(GameObject other);
+}

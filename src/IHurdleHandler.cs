@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IHurdleHandler
+{
+	void OnHurdleDetection(GameObject source);
+	RunAIHurdleMotor.HurdleEvent OnHurdleCollision();
+}

@@ -1,0 +1,4 @@
+public interface IInputFreezerWidget
+{
+    void SetPanel(InputFreezer a_parent);
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IRaceController
+{
+    void ActivateInput();
+    void DeactivateInput();
+}

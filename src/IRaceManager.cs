@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IRaceManager
+{
+	void OnFinishLineTrigger( GameObject other );
+	void StartRace();
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public interface IRaceStateManager
+{
+	void OnRaceStart();
+
+	void OnIntroStateEnter();
+	void OnPlayStateEnter();
+	void OnOutroStateEnter();
+	void OnResultStateEnter();
+	void OnPauseStateEnter();
+
+	void OnIntroStateExit();
+	void OnPlayStateExit();
+	void OnOutroStateExit();
+	void OnResultStateExit();
+	void OnPauseStateExit();
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LanguageSelectionButtonData
+{
+    /******************************/
+    /*     Attributes             */
+    /******************************/
+
+    internal string LanguageName;
+    internal string FlagSpriteName;
+}
