@@ -123,9 +123,9 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IRaceStateManager
     // Override
     //--------------------------------------
 
-    internal override void DisableInput()
+    internal override void OnEnter()
     {
-        base.DisableInput();
+        base.OnEnter();
         SeekRacers();
         NotifyRacersGameMode();
         SaveRacerStartPosition();
@@ -151,9 +151,9 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IRaceStateManager
         base.Update();
     }
     
-    internal override void StartRace()
+    internal override void OnExit()
     {
-        base.StartRace();
+        base.OnExit();
     }
 
     /// <summary>
@@ -395,24 +395,36 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IRaceStateManager
     /// </summary>
     protected void PlayFirstVO()
     {
+        ServiceLocator<GameContext>.Instance.SoundManager.PostEvent("VO_First");
     }
     /// <summary>
     ///  Play second racker vocal
     /// </summary>
     protected void PlaySecondVO()
     {
+        ServiceLocator<GameContext>.Instance.SoundManager.PostEvent("VO_Second");
     }
     /// <summary>
     ///  Play third racker vocal
     /// </summary>
     protected void PlayThirdVO()
     {
+        ServiceLocator<GameContext>.Instance.SoundManager.PostEvent("VO_Third");
     }
     /// <summary>
     ///  Play fourth racker vocal
     /// </summary>
     protected void PlayFourthVO()
     {
+        ServiceLocator<GameContext>.Instance.SoundManager.PostEvent("VO_Fourth");
+    }
+    /// <summary>
+    ///  Once the result voice is over, plays the pool's ambience
+    /// </summary>
+    private System.Collections.IEnumerator DelayAndAmbient()
+    {
+        yield return new WaitForSeconds(4f);
+        ServiceLocator<GameContext>.Instance.SoundManager.PlayEvent("AMB_Crowd", true);
     }
     /// <summary>
     /// Records the player's finish time and place.
@@ -496,11 +508,11 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IRaceStateManager
     /// </summary>
     protected virtual void HandleNewScore()
     {
-        var profile = ServiceLocator<GameContext>.Instance.ProfileManager.Load();
-        var gameMode = ServiceLocator<GameContext>.Instance.GameModeManager.GetCurrentGameModeName();
+        var profile = ServiceLocator<GameContext>.Instance.GlobalDataMgr.GetGameModeProgress();
+        var gameMode = ServiceLocator<GameContext>.Instance.GameModeMgr.GetCurrentGameModeName();
 
-        var gameMoveData = profile.gameModeData[gameMode];
-        var bestTime = gameMoveData.bestTime;
+        var gameMoveData = profile.BuyDataMap[gameMode];
+        var bestTime = gameMoveData.lBuyData;
         
         if(!bestTime.time.Equals(string.Empty))
         {
@@ -512,8 +524,8 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IRaceStateManager
         }
 
         isNewHighScore = true;
-        gameMoveData.bestTime = new GameModeRecord(finishTime.ToString(), racePlace);
-        ServiceLocator<GameContext>.Instance.ProfileManager.Save();
+        gameMoveData.lBuyData = new GameModeRecord(finishTime.ToString(), racePlace);
+        ServiceLocator<GameContext>.Instance.GlobalDataMgr.SynchronizeSaveData();
     }
     /// <summary>
     ///  Notify the racers that they are linked with the game mode

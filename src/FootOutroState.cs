@@ -33,7 +33,7 @@ internal class FootOutroState : OutroState
         }
         
         if (HudManager != null) {
-            HudManager.setCurrentPanel(HudManager.IntroPanel);
+            HudManager.ShowPanel(HudManager.IntroPanel);
         }
         
         cameraToActivate.gameObject.SetActive(true);
@@ -41,7 +41,7 @@ internal class FootOutroState : OutroState
 
         if (HudManager != null)
         {
-            HudManager.setCurrentPanel(HudManager.OutroPanel);
+            HudManager.ShowPanel(HudManager.OutroPanel);
         }
 
         fgm = this.GetComponent<FootGameMode>();

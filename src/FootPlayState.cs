@@ -28,7 +28,7 @@ internal class FootPlayState : GamePlayState
         {
         base.OnEnter ();
 
-        _wantToDisplayMouseCursor = true;
+        useInput = true;
 
         if (cameraToActivate &&
             cameraToDeactivate)
@@ -111,7 +111,7 @@ internal class FootPlayState : GamePlayState
 
         fgm.uiManager.UpdateScore(score);
         fgm.uiManager.UpdateComboLabel(comboMultiplier);
-        int sound = ServiceLocator<GameContext>.Instance.audioManager.PlaySFX("SFX_Stop");
+        int sound = ServiceLocator<GameContext>.Instance.SoundManager.PostEvent("SFX_Stop");
     }
 
     internal void OnJunkHit(GameObject _other)
@@ -134,7 +134,7 @@ internal class FootPlayState : GamePlayState
         fgm.uiManager.UpdateScore(score);
         fgm.uiManager.UpdateComboLabel(comboMultiplier);
 
-        int sound = ServiceLocator<GameContext>.Instance.audioManager.PlaySFX("SFX_Impact", false, fgm.goalKeeper.transform.position + Vector3.forward);
+        int sound = ServiceLocator<GameContext>.Instance.SoundManager.PostEvent("SFX_Impact", fgm.goalKeeper);
         Vector3 vec = cameraToActivate.WorldToViewportPoint(fgm.goalKeeper.transform.position + Vector3.up);
         Vector3 gotoPos = new Vector3(vec.x * cameraToActivate.aspect * UIroot.manualHeight, vec.y * UIroot.manualHeight + 100, 0);
         fgm.uiManager.DisplayFloatingText(-junkScorePenalty, gotoPos);
@@ -154,6 +154,6 @@ internal class FootPlayState : GamePlayState
 
     public void OnReplayButtonPressed()
     {
-        ServiceLocator<GameContext>.Instance.sessionManager.LoadGameMode("FootGameMode");
+        ServiceLocator<GameContext>.Instance.GameModeMgr.QueueGameMode("FootGameMode");
     }
 }

@@ -48,7 +48,7 @@ public class FootResultState : ResultState
         // set, the menu takes priority.
         if (backToMenu)
         {
-            ServiceLocator<GameContext>.Instance.sessionManager.LoadGameMode("MenuGameMode");
+            ServiceLocator<GameContext>.Instance.GameModeMgr.QueueGameMode("MenuGameMode");
             backToMenu = false;
             // -1 is returned after the menu load is requested, in place of a GameMode.TRANSITION
             // value.
@@ -84,13 +84,13 @@ public class FootResultState : ResultState
         replayGame = true;
         // Plays the current change sound, then advances fgm.changeSound so the next press plays
         // the following one.
-        bool played = ServiceLocator<GameContext>.Instance.audioManager.PlaySFX(fgm.changeSound, true);
+        bool played = ServiceLocator<GameContext>.Instance.SoundManager.PlayEvent(fgm.changeSound, true);
         fgm.changeSound = fgm.GetNextChangeSound(true);
     }
     private void OnPlayAgainButtonPressedPrivate()
     {
         replayGame = true;
-        bool played = ServiceLocator<GameContext>.Instance.audioManager.PlaySFX(fgm.changeSound, true);
+        bool played = ServiceLocator<GameContext>.Instance.SoundManager.PlayEvent(fgm.changeSound, true);
         fgm.changeSound = fgm.GetNextChangeSound(true);
     }
 

@@ -90,9 +90,8 @@ internal class FootUIManager : MonoBehaviour
         }
 
         // The best score comes from the save for the current profile, not from the arguments.
-        GameModeProgress playerSave = ServiceLocator<GameContext>.Instance.saveManager.GetData();
-        string currentProfile = ServiceLocator<GameContext>.Instance.sessionManager.GetCurrentProfile();
-        GameModeRecord foot = playerSave.ScoreHistory[currentProfile].FootGame;
+        GameModeProgress playerSave = ServiceLocator<GameContext>.Instance.GlobalDataMgr.GetGameModeProgress();
+        GameModeRecord foot = playerSave.BuyDataMap["FootGameMode"].lBuyData;
         resultLabel.text = a_newScore.ToString();
         bestResultLabel.text = foot.Best.ToString();
 

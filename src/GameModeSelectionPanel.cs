@@ -150,6 +150,7 @@ public class GameModeSelectionPanel : CarouselBase
 
         }
 
+        SelectedButton.SetLabel(elementList[CurrentElement]);
         SelectedButton.titleLabel.text = Localization.instance.Get("MENU_" + elementList[CurrentElement].ToUpper() + "_NAME");
     }
 

@@ -80,7 +80,8 @@ public class HUDManager : MonoBehaviour
     //-------------------------
     void Start()
     {
-        unlockMgr = ServiceLocator<GameContext>.bhj.akq.azo();
+        unlockMgr = ServiceLocator<GameContext>.Instance.GlobalDataMgr.GetGameModeProgress();
+        lastLandscape = ServiceLocator<GameContext>.Instance.GameModeMgr.GetCurrentGameModeName();
     }
 
     //-------------------------------------------------
@@ -109,7 +110,7 @@ public class HUDManager : MonoBehaviour
     {
         if (m_GameMode)
         {
-            if(m_GameMode.vf().vg)
+            if(m_GameMode.GetCurrentState().useInput)
             {
                 if (!PausePanel.activeInHierarchy)
                 {
@@ -130,7 +131,7 @@ public class HUDManager : MonoBehaviour
     {
         if (m_GameMode)
         {
-            if ((m_GameMode.vf().vg))
+            if ((m_GameMode.GetCurrentState().useInput))
             {
                 ShowPanel(null);
 
@@ -147,6 +148,7 @@ public class HUDManager : MonoBehaviour
 
     void GoToCalibration()
     {
+        ShowPanel(CalibrationPanel);
     }
     //-------------------------------------------------
     void Resume()
@@ -325,7 +327,7 @@ public class HUDManager : MonoBehaviour
             eOnGameCustomExit -= ExitToQuit;
 
 
-        ServiceLocator<GameContext>.bhj.akp.tz();
+        ServiceLocator<GameContext>.Instance.SoundManager.tz();
 
         LoadGameMode("MenuGameMode");
     }
@@ -345,7 +347,7 @@ public class HUDManager : MonoBehaviour
             eOnGameCustomExit -= ExitToRestart;
 
 
-        LoadGameMode(ServiceLocator<GameContext>.bhj.akr.vb());
+        LoadGameMode(ServiceLocator<GameContext>.Instance.GameModeMgr.GetCurrentGameModeName());
     }
 
     //-------------------------------------------------  
@@ -356,7 +358,7 @@ public class HUDManager : MonoBehaviour
             m_GameMode.Unload();
         }
 
-        ServiceLocator<GameContext>.bhj.akr.__ne52d9c508c502347344d8c07(a_GameModeToLoad);
+        ServiceLocator<GameContext>.Instance.GameModeMgr.QueueGameMode(a_GameModeToLoad);
 
     }
 
@@ -440,12 +442,12 @@ public class HUDManager : MonoBehaviour
 
     public void PlaySound(string SoundName)
     {
-        int res = ServiceLocator<GameContext>.bhj.akp.ua(SoundName);
+        int res = ServiceLocator<GameContext>.Instance.SoundManager.PostEvent(SoundName);
     }
 
     public void ExecuteOnReplay()
     {
-        if (unlockMgr.azl(lastLandscape))
+        if (unlockMgr.IsUnlock(lastLandscape))
         {
             ExitToRestart();
         }
@@ -459,7 +461,7 @@ public class HUDManager : MonoBehaviour
     }
     public void OnReplay()
     {
-        if (unlockMgr.azl())
+        if (unlockMgr.IsUnlock())
         {
             ExitToRestart();
         }
@@ -482,6 +484,7 @@ public class HUDManager : MonoBehaviour
     {
         PausePanel.GetComponent<PausePanel>().suppressCameraToggle = true;
         ShowPanel(buyProcessPanel);
+        ServiceLocator<GameContext>.Instance.BuyFullGame(OnBought, ExecuteOnBackFromEphemerical);
     }
 
     public void OnBought()

@@ -13,7 +13,7 @@ internal class PoolGameMode : ARaceGame
     {
         base.OnPlayStateEnter();
 
-        int sound = ServiceLocator<GameContext>.Instance.audioManager.PlaySFX("SFX_Dive");        
+        int sound = ServiceLocator<GameContext>.Instance.SoundManager.PostEvent("SFX_Dive");        
     }
 
     public override void OnResultStateEnter()
@@ -35,8 +35,8 @@ internal class PoolGameMode : ARaceGame
     {
         base.Update();
     }
-	internal override void StartRace ()
+	internal override void OnExit ()
     {
-        base.StartRace();
+        base.OnExit();
     }
 }

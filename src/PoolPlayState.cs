@@ -29,9 +29,9 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
     // Override
     //--------------------------------------
 
-    internal override void DisableInput()
+    internal override void OnEnter()
     {
-        base.DisableInput();
+        base.OnEnter();
         useInput = true;
         if(cameraToActivate && cameraToDeactivate)
         {}
@@ -53,7 +53,7 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
         raceGameMode.OnPlayStateEnter();
     }
 
-    internal override int UpdatePlay()
+    internal override int Tick()
     {
         curTimer += Time.deltaTime;
         raceGameMode.ShowTimer(curTimer);
@@ -70,9 +70,9 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
         }
     }
 
-    internal override void StartRace()
+    internal override void OnExit()
     {
-        base.StartRace();
+        base.OnExit();
         if (cameraToDeactivate != null)
         {
             cameraToDeactivate.gameObject.SetActive(false);
@@ -139,9 +139,9 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
     /// </summary>
     public void OnReplayButtonPressed()
     {
-        if(ServiceLocator<GameContext>.Instance.ProfileManager.Load().AreTermsAccepted())
+        if(ServiceLocator<GameContext>.Instance.GlobalDataMgr.GetGameModeProgress().AreTermsAccepted())
         {
-            ServiceLocator<GameContext>.Instance.GameModeManager.RestartGameMode("PoolGameMode");
+            ServiceLocator<GameContext>.Instance.GameModeMgr.QueueGameMode("PoolGameMode");
         }
         else
         {

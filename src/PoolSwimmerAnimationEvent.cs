@@ -24,7 +24,7 @@ public class PoolSwimmerAnimationEvent : MonoBehaviour
     /// </summary>
     void OnDivingSplash()
     {        
-        int i = ServiceLocator<GameContext>.Instance.audioManager.PlaySFX("SFX_Dive");
+        int i = ServiceLocator<GameContext>.Instance.SoundManager.PostEvent("SFX_Dive");
         fxManager.PlayDiveSplash();
     }
 }

@@ -63,7 +63,7 @@ class PoolSwimmerMotor : ARacerMotor
 			    else if (playerController.enabled)
 			    {
 				    float normalizedSpeed = (speed - playerController.baseSpeed) / (playerController.maxSpeed - playerController.baseSpeed);
-				    ((PoolGameMode)raceGame).UpdateSpeedIndicator(normalizedSpeed);
+				    ((PoolGameMode)raceGame).SetUiProgress(normalizedSpeed);
 			    }
 		    }
 	    }

@@ -151,10 +151,10 @@ public class PoolUIManager : MonoBehaviour, IRaceUIManager
         }
 
         // Display score
-        var profile = ServiceLocator<GameContext>.Instance.ProfileManager.Load();
-        var gameMode = ServiceLocator<GameContext>.Instance.GameModeManager.GetCurrentGameModeName();
+        var profile = ServiceLocator<GameContext>.Instance.GlobalDataMgr.GetGameModeProgress();
+        var gameMode = ServiceLocator<GameContext>.Instance.GameModeMgr.GetCurrentGameModeName();
 
-        var bestTime = profile.gameModeData[gameMode].bestTime;
+        var bestTime = profile.BuyDataMap[gameMode].lBuyData;
 
         resultTimerLabel.text = GameModeRecord.StringifyTime(a_newTime);
         bestTimerLabel.text = bestTime.Stringify();

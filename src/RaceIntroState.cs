@@ -53,9 +53,9 @@ class RaceIntroState : IntroState
     // Override
     //--------------------------------------
 
-    internal override void DisableInput()
+    internal override void OnEnter()
     {
-        base.DisableInput();
+        base.OnEnter();
         if (cameraMover && cameraToActivate && cameraToDeactivate)
         {
         }
@@ -77,7 +77,7 @@ class RaceIntroState : IntroState
         raceGameMode.OnIntroStateEnter();
     }
 
-    internal override int UpdatePlay()
+    internal override int Tick()
     {
         curTimer += Time.deltaTime;
         if (IsIntroFinished())
@@ -99,13 +99,13 @@ class RaceIntroState : IntroState
                 lastCount = (int)(countdownDelay - (curTimer - cameraAnimDelay) + 1);
                 raceGameMode.PlayCountdown(lastCount);
             }
-            return PLAY_NEXT_STATE;
+            return defaultTransition;
         }
     }
 
-    internal override void StartRace()
+    internal override void OnExit()
     {
-        base.StartRace();
+        base.OnExit();
         if (cameraMover != null)
         {
             if (cameraToDeactivate != null)
@@ -117,10 +117,10 @@ class RaceIntroState : IntroState
             }
         }
 
-        if (ServiceLocator<GameContext>.Instance.ProfileManager.Load().HasGameMode(raceGameMode.name))
+        if (ServiceLocator<GameContext>.Instance.GlobalDataMgr.GetGameModeProgress().HasGameMode(raceGameMode.name))
         {
-            ServiceLocator<GameContext>.Instance.ProfileManager.Load().AddAttempt(name, 0d, 0d, 0d, raceGameMode.Cooldown);
-            ServiceLocator<GameContext>.Instance.ProfileManager.Save();
+            ServiceLocator<GameContext>.Instance.GlobalDataMgr.GetGameModeProgress().AddAttempt(name, 0d, 0d, 0d, raceGameMode.Cooldown);
+            ServiceLocator<GameContext>.Instance.GlobalDataMgr.SynchronizeSaveData();
         }
 
         raceGameMode.PlayCountdown(-1);

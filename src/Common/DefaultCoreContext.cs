@@ -5,5 +5,10 @@ namespace Common
     class DefaultCoreContext : GameContext
     {
         private ContextSettings mSettings;
+
+        public DefaultCoreContext()
+        {
+            mSettings = new GameModeCatalog();
+        }
     }
 }

@@ -7,8 +7,20 @@ using Common;
 
 namespace Common
 {
+    /// <summary>
+    /// The save file's text encoding: xb encodes the text as Base64 of its UTF-8 bytes, xc decodes it.
+    /// </summary>
     internal partial class XmlTextCodec
     {
+        internal static string xb(string a_text)
+        {
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(a_text));
+        }
+
+        internal static string xc(string a_text)
+        {
+            return Encoding.UTF8.GetString(Convert.FromBase64String(a_text));
+        }
     }
 }
 public class TinyXmlReader
