@@ -1,0 +1,231 @@
+// The start. It does the engine's part and no more: registers the levels, creates the EntryPoint
+// object as the engine does at launch, runs frames, feeds the motion camera and the finish-line and
+// goal triggers as the engine's physics would, clicks what a player would click, and prints what the
+// game shows. Usage: dotnet run --project example -- [MenuGameMode|PoolGameMode|FootGameMode]
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Common;
+using UnityEngine;
+
+internal static class Program
+{
+    const float Dt = 1f / 30f;
+
+    static void Main(string[] args)
+    {
+        string gameMode = args.Length > 0 ? args[0] : "MenuGameMode";
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "motion-sports-save");
+        Scenes.Register();
+        Scenes.BuildEntryPoint(gameMode);
+        Entered();
+        if (gameMode == "PoolGameMode") PlayPool();
+        else if (gameMode == "FootGameMode") PlayFoot();
+        else PlayMenu();
+    }
+
+    static void Entered()
+    {
+        Scenes.WaitForGameMode(Dt);
+        Console.WriteLine("[mode] " + ServiceLocator<GameContext>.Instance.GameModeMgr.GetCurrentGameModeName() + " entered");
+    }
+
+    static void Show(string what, object value) { Console.WriteLine("  " + what + ": " + value); }
+
+    static T Find<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        foreach (Transform child in parent.GetComponentsInChildren<Transform>())
+            if (child.name == name) return child.gameObject;
+        return null;
+    }
+
+    static void Click(GameObject button)
+    {
+        Console.WriteLine("> click " + button.name);
+        button.SendMessage("OnClick");
+        PlayerLoop.Run(0.5f, Dt);
+    }
+
+    static void ShowCarousel(GameModeSelectionPanel games)
+    {
+        Show("title", Find<MenuTitleLabel>().GetComponent<UILabel>().text);
+        foreach (MSMenuGameSelectionButton b in games.Buttons)
+            Show(b.name, b.transform.GetChild(0).localScale.x < 0.5f ? "(hidden)" : b.titleLabel.text + " | logo " + b.logoSprite.spriteName
+                + " | " + b.highscoreLabel.text + (b.highscoreMedal.spriteName != "" ? " | " + b.highscoreMedal.spriteName : "")
+                + (b.CountdownGo.activeSelf ? " | back in " + b.TimeLeftLabel.text : ""));
+    }
+
+    static void PlayMenu()
+    {
+        var games = Find<GameModeSelectionPanel>();
+        Show("buy button shown", games.BuyButton.activeSelf);
+        ShowCarousel(games);
+        Click(games.Buttons[3].gameObject);
+        ShowCarousel(games);
+        Console.WriteLine("> drag left and release");
+        GameObject input = Child(games.gameObject, "InputPanel");
+        for (int i = 0; i < 8; i++)
+        {
+            input.SendMessage("OnDrag", new Vector2(-25f, 0f));
+            PlayerLoop.Frame(Dt);
+        }
+        input.SendMessage("OnPress", false);
+        PlayerLoop.Run(1f, Dt);
+        ShowCarousel(games);
+        for (int i = 0; i < 5 && Child(games.Buttons[2].gameObject, "GameMode").GetComponent<UILabel>().text != "PoolGameMode"; i++)
+            Click(games.Buttons[1].gameObject);
+        Click(games.Buttons[2].gameObject);
+        Show("page title", Find<MenuTitleLabel>().GetComponent<UILabel>().text);
+        Click(Find<MenuBackCollider>().gameObject);
+        Click(Child(games.gameObject, "LanguageButton"));
+        var languages = Find<LanguageSelectionPanel>();
+        Show("title", Find<MenuTitleLabel>().GetComponent<UILabel>().text);
+        foreach (CarouselButton b in languages.Buttons)
+            Show(b.name + " flag", b.GetComponentInChildren<UISprite>().spriteName);
+        Click(languages.Buttons[3].gameObject);
+        Show("title", Find<MenuTitleLabel>().GetComponent<UILabel>().text);
+        Click(languages.Buttons[2].gameObject);
+        Show("saved language", ServiceLocator<GameContext>.Instance.GlobalDataMgr.GetLanguageStore().GetData());
+        Entered();
+        ShowCarousel(Find<GameModeSelectionPanel>());
+    }
+
+    static string StateName(GameMode mode)
+    {
+        return mode.GetCurrentState() != null ? mode.GetCurrentState().GetType().Name : "none";
+    }
+
+    /// <summary>Runs frames until the mode is in the named state, printing each state entered.</summary>
+    static void RunUntilState(GameMode mode, string state, Action perFrame = null, float limit = 90f)
+    {
+        string last = StateName(mode);
+        for (float t = 0f; t < limit && StateName(mode) != state; t += Dt)
+        {
+            perFrame?.Invoke();
+            PlayerLoop.Frame(Dt);
+            if (StateName(mode) != last) Console.WriteLine("[state] " + (last = StateName(mode)));
+        }
+    }
+
+    static void PlayPool()
+    {
+        var mode = Find<PoolGameMode>();
+        var ui = mode.GetComponent<PoolUIManager>();
+        var hud = Find<HUDManager>();
+        var finished = new HashSet<ARacerMotor>();
+        string countdown = "";
+        float clock = 0f;
+        bool cheated = false, paused = false;
+        MotionSkeleton.activity = 0.06f;
+        RunUntilState(mode, "RaceResultState", () =>
+        {
+            clock += Dt;
+            if (ui.countdownSprite.spriteName != countdown) Show("countdown", countdown = ui.countdownSprite.spriteName);
+            foreach (ARacerMotor racer in mode.Racers)
+            {
+                if (racer.animator.lastTrigger == "Diving" && racer.tag == "Player") { racer.animator.SetTrigger("Dived"); racer.GetComponentInChildren<PoolSwimmerAnimationEvent>().SendMessage("OnDivingSplash"); }
+                if (racer.transform.position.z >= Scenes.PoolLength && finished.Add(racer))
+                {
+                    Console.WriteLine("[physics] " + racer.name + " crosses the finish line");
+                    racer.OnFinishLineTrigger();
+                }
+            }
+            if (!(mode.GetCurrentState() is PoolPlayState)) return;
+            if (Mathf.Abs(clock % 2f) < Dt) mode.racerOne.GetComponentInChildren<PoolSwimmerAnimationEvent>().SendMessage("ArmSplashing");
+            if (!paused && clock > 12f)
+            {
+                paused = true;
+                Show("time, rank", ui.playSecTimerLabel.text + " " + ui.playMilliTimerLabel.text + ", " + ui.rankingSprite.spriteName);
+                Application.platform = RuntimePlatform.Android;
+                Console.WriteLine("> back key");
+                Input.PressKey(KeyCode.Escape);
+                PlayerLoop.Run(1f, Dt);
+                Show("pause panel shown, time scale", hud.PausePanel.activeSelf + ", " + Time.timeScale);
+                Console.WriteLine("> back key");
+                Input.PressKey(KeyCode.Escape);
+            }
+            if (!cheated && clock > 14f)
+            {
+                cheated = true;
+                Console.WriteLine("[camera] the player repeats the cheating gesture");
+                mode.racerOne.GetComponent<MotionSequence>().Signal();
+                Show("activity warning shown", ui.activityWarningGO.activeSelf);
+            }
+        });
+        Show("place", ui.resultRankingLabel.text);
+        Show("time", ui.resultTimerLabel.text);
+        Show("best time", ui.bestTimerLabel.text);
+        Show("new record", ui.newHighScoreSprite.activeSelf);
+        Show("medal", ui.medalSprite.spriteName);
+        PlayerLoop.Run(5f, Dt);
+        Click(Child(hud.ResultPanel, "ReplayButton"));
+        Show("buy panel", hud.buyPanel.activeSelf + ", " + hud.buyPanel.GetComponent<HUDBuyPanel>().messageLabel.text);
+        Click(Child(hud.buyPanel, "BuyButton"));
+        Show("back on the buy panel", hud.buyPanel.activeSelf);
+        Click(Child(hud.buyPanel, "BackButton"));
+        Quit(hud);
+    }
+
+    /// <summary>Quits through the confirmation: No stays, Yes goes to the menu.</summary>
+    static void Quit(HUDManager hud)
+    {
+        var box = Find<BKMessageBox>();
+        Click(Child(hud.ResultPanel, "QuitButton"));
+        Show("message", box.textLabel.text);
+        Click(box.noButton);
+        Show("still in", ServiceLocator<GameContext>.Instance.GameModeMgr.GetCurrentGameModeName());
+        Click(Child(hud.ResultPanel, "QuitButton"));
+        Click(box.yesButton);
+        Entered();
+        ShowCarousel(Find<GameModeSelectionPanel>());
+    }
+
+    static void PlayFoot()
+    {
+        var mode = Find<FootGameMode>();
+        var hud = Find<HUDManager>();
+        var ball = Scenes.Node("Ball");
+        ball.tag = "Ball";
+        for (int game = 1; game <= 2; game++)
+        {
+            float clock = 0f;
+            RunUntilState(mode, "FootPlayState");
+            RunUntilState(mode, "FootResultState", () =>
+            {
+                clock += Dt;
+                if (!(mode.GetCurrentState() is FootPlayState)) return;
+                string hit = clock % (game == 1 ? 3f : 7f) < Dt ? "OnBallScored" : (Mathf.Abs(clock - 10f) < Dt / 2 ? "OnJunkHit" : null);
+                if (hit == null) return;
+                Console.WriteLine("[physics] " + (hit == "OnBallScored" ? "goal" : "junk hits the keeper"));
+                mode.SendMessage(hit, ball);
+                Label floating = new Label(mode.uiManager.floatingTextParent);
+                Show("score, combo, timer, popup", mode.uiManager.scoreLabel.text + ", " + mode.uiManager.comboLabel.text + ", " + mode.uiManager.timerLabel.text + ", " + floating);
+            });
+            Show("score", mode.uiManager.resultLabel.text);
+            Show("best score", mode.uiManager.bestResultLabel.text);
+            Show("rank", mode.uiManager.resultRankingLabel.text);
+            Show("medal", mode.uiManager.medalSprite.spriteName);
+            Show("new record", mode.uiManager.newHighScoreSprite.activeSelf);
+            if (game == 1)
+            {
+                Console.WriteLine("> play again");
+                mode.SendMessage("OnPlayAgainButtonPressed");
+            }
+        }
+        Quit(hud);
+    }
+
+    /// <summary>The last floating text shown under the parent.</summary>
+    struct Label
+    {
+        readonly UILabel label;
+        public Label(GameObject parent)
+        {
+            UILabel[] all = parent.GetComponentsInChildren<UILabel>();
+            label = all.Length > 0 ? all[all.Length - 1] : null;
+        }
+        public override string ToString() { return label ? label.text + " " + label.color : "none"; }
+    }
+}
