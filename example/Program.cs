@@ -114,7 +114,6 @@ internal static class Program
         var mode = Find<PoolGameMode>();
         var ui = mode.GetComponent<PoolUIManager>();
         var hud = Find<HUDManager>();
-        var finished = new HashSet<ARacerMotor>();
         string countdown = "";
         float clock = 0f;
         bool cheated = false, paused = false;
@@ -123,14 +122,10 @@ internal static class Program
         {
             clock += Dt;
             if (ui.countdownSprite.spriteName != countdown) Show("countdown", countdown = ui.countdownSprite.spriteName);
-            foreach (ARacerMotor racer in mode.Racers)
+            if (mode.racerOne.animator.lastTrigger == "Diving")
             {
-                if (racer.animator.lastTrigger == "Diving" && racer.tag == "Player") { racer.animator.SetTrigger("Dived"); racer.GetComponentInChildren<PoolSwimmerAnimationEvent>().SendMessage("OnDivingSplash"); }
-                if (racer.transform.position.z >= Scenes.PoolLength && finished.Add(racer))
-                {
-                    Console.WriteLine("[physics] " + racer.name + " crosses the finish line");
-                    racer.OnFinishLineTrigger();
-                }
+                mode.racerOne.animator.SetTrigger("Dived");
+                mode.racerOne.GetComponentInChildren<PoolSwimmerAnimationEvent>().SendMessage("OnDivingSplash");
             }
             if (!(mode.GetCurrentState() is PoolPlayState)) return;
             if (Mathf.Abs(clock % 2f) < Dt) mode.racerOne.GetComponentInChildren<PoolSwimmerAnimationEvent>().SendMessage("ArmSplashing");

@@ -206,6 +206,9 @@ internal static class Scenes
         mode.podium.transform.position = new Vector3(0f, 0f, PoolLength + 5f);
         mode.ToUnactiveInResultState = new[] { track.gameObject };
         playCamera.gameObject.AddComponent<MSCameraTracking>().target = swimmers[0].transform;
+        var finishLine = Add<FinishLine>(null, "FinishLine");
+        finishLine.transform.position = new Vector3(0f, 0f, PoolLength);
+        finishLine.racers = swimmers;
 
         var intro = game.AddComponent<RaceIntroState>();
         intro.cameraMover = mover;
@@ -284,6 +287,25 @@ internal static class Scenes
         ui.floatingTextPrefab.AddComponent<UILabel>();
         ui.floatingTextPrefab.AddComponent<MSFloatingTextMovement>();
         ui.floatingTextPrefab.AddComponent<TweenScale>();
+    }
+}
+
+/// <summary>The engine's physics at the finish line: each swimmer that reaches it triggers it once.</summary>
+internal class FinishLine : MonoBehaviour
+{
+    public ARacerMotor[] racers;
+    private readonly HashSet<ARacerMotor> mCrossed = new HashSet<ARacerMotor>();
+
+    private void Update()
+    {
+        foreach (ARacerMotor racer in racers)
+        {
+            if (racer.transform.position.z >= transform.position.z && mCrossed.Add(racer))
+            {
+                System.Console.WriteLine("[physics] " + racer.name + " crosses the finish line");
+                racer.OnFinishLineTrigger();
+            }
+        }
     }
 }
 
