@@ -74,6 +74,12 @@ internal static class Scenes
         {
             buttons[i] = Add<T>(panel, "Button" + i);
             buttons[i].MessageToSend = i < 2 ? "GoPrevious" : (i > 2 ? "GoNext" : "GoToNextPage");
+            for (int group = 1; group <= 2; group++)
+            {
+                var tween = buttons[i].gameObject.AddComponent<TweenScale>();
+                tween.from = new Vector3(0.8f, 0.8f, 0.8f);
+                tween.tweenGroup = group;
+            }
             fill(buttons[i]);
         }
         return buttons;
