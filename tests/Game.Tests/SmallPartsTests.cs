@@ -73,7 +73,6 @@ public class SmallPartsTests : GameTest
             check.nbMinTouch = check.nbMaxTouch = 2;
             check.msgToSendWhenOkay = "Okay";
             check.msgToSendWhenError = "Error";
-            check.coldownBefor2Results = 0f;
         });
         check.Activate();
         Assert.Equal(2, check.RequiredTouchCount);
@@ -82,6 +81,8 @@ public class SmallPartsTests : GameTest
             : check.CurrentWay == InputVerification.WayOfTouch.BOTTOM2T ? new Vector2(0f, 1f) : new Vector2(0f, -1f);
 
         Swipe(way, 2);
+        Assert.Equal(new[] { "Okay" }, receiver.Messages);
+        Run(2f);
         Assert.Equal(new[] { "Okay" }, receiver.Messages);
         Swipe(new Vector2(-way.x, -way.y), 2);
         Assert.Equal(new[] { "Okay", "Error" }, receiver.Messages);
