@@ -101,15 +101,26 @@ internal static class Program
     static void RunUntilState(GameMode mode, string state, Action perFrame = null, float limit = 90f)
     {
         string last = StateName(mode);
-        for (float t = 0f; t < limit && StateName(mode) != state; t += Dt)
+        for (float t = 0f; t < limit && mode && StateName(mode) != state; t += Dt)
         {
             perFrame?.Invoke();
             PlayerLoop.Frame(Dt);
-            if (StateName(mode) != last) Console.WriteLine("[state] " + (last = StateName(mode)));
+            if (mode && StateName(mode) != last) Console.WriteLine("[state] " + (last = StateName(mode)));
         }
     }
 
     static void PlayPool()
+    {
+        MotionSkeleton.activity = 0.06f;
+        Race(true);
+        Race(false);
+    }
+
+    /// <summary>
+    /// Runs a race as the player swims: the first is paused with the back key and restarted from the
+    /// pause; the second is paused by the app, goes to the result, and leaves for the menu.
+    /// </summary>
+    static void Race(bool restart)
     {
         var mode = Find<PoolGameMode>();
         var ui = mode.GetComponent<PoolUIManager>();
@@ -117,7 +128,6 @@ internal static class Program
         string countdown = "";
         float clock = 0f;
         bool cheated = false, paused = false;
-        MotionSkeleton.activity = 0.06f;
         RunUntilState(mode, "RaceResultState", () =>
         {
             clock += Dt;
@@ -133,11 +143,26 @@ internal static class Program
             {
                 paused = true;
                 Show("time, rank", ui.playSecTimerLabel.text + " " + ui.playMilliTimerLabel.text + ", " + ui.rankingSprite.spriteName);
-                Application.platform = RuntimePlatform.Android;
-                Console.WriteLine("> back key");
-                Input.PressKey(KeyCode.Escape);
+                if (restart)
+                {
+                    Application.platform = RuntimePlatform.Android;
+                    Console.WriteLine("> back key");
+                    Input.PressKey(KeyCode.Escape);
+                }
+                else
+                {
+                    Console.WriteLine("> the app is paused, then comes back");
+                    PlayerLoop.Pause(true);
+                    PlayerLoop.Pause(false);
+                }
                 PlayerLoop.Run(1f, Dt);
                 Show("pause panel shown, time scale", hud.PausePanel.activeSelf + ", " + Time.timeScale);
+                if (restart)
+                {
+                    Click(Child(hud.PausePanel, "RestartButton"));
+                    Entered();
+                    return;
+                }
                 Console.WriteLine("> back key");
                 Input.PressKey(KeyCode.Escape);
             }
@@ -149,6 +174,7 @@ internal static class Program
                 Show("activity warning shown", ui.activityWarningGO.activeSelf);
             }
         });
+        if (restart) return;
         Show("place", ui.resultRankingLabel.text);
         Show("time", ui.resultTimerLabel.text);
         Show("best time", ui.bestTimerLabel.text);

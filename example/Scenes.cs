@@ -143,7 +143,8 @@ internal static class Scenes
         hud.MenuButton = Button(root, "MenuButton", "TogglePause");
         Button(pause.gameObject, "ResumeButton", "TogglePause");
         Button(pause.gameObject, "QuitButton", "Quit");
-        Button(pause.gameObject, "RestartButton", "OnReplay");
+        Button(pause.gameObject, "ReplayButton", "OnReplay");
+        Button(pause.gameObject, "RestartButton", "Restart");
         Button(hud.ResultPanel, "ReplayButton", "ExecuteOnReplay");
         Button(hud.ResultPanel, "QuitButton", "Quit");
         Button(buy.gameObject, "BuyButton", "OnBuy");

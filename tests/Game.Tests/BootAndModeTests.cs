@@ -44,7 +44,7 @@ public class BootAndModeTests : GameTest
     {
         var foot = Boot<FootGameMode>("FootGameMode");
         RunUntil<FootIntroState>(foot);
-        Find<HUDManager>().SendMessage("Restart");
+        Click(Child(Find<HUDManager>().PausePanel, "RestartButton"));
 
         var again = (FootGameMode)Scenes.WaitForGameMode();
         Assert.NotSame(foot, again);

@@ -92,7 +92,7 @@ public class DataAndTrialTests : GameTest
         Click(Child(hud.ResultPanel, "ReplayButton"));
         Assert.True(hud.buyPanel.activeSelf);
         Assert.Equal("Buy the full game to play again now", hud.buyPanel.GetComponent<HUDBuyPanel>().messageLabel.text);
-        Click(Child(hud.PausePanel, "RestartButton"));
+        Click(Child(hud.PausePanel, "ReplayButton"));
         Assert.Equal("Buy the full game to restart at will", hud.buyPanel.GetComponent<HUDBuyPanel>().messageLabel.text);
 
         Click(Child(hud.buyPanel, "BuyButton"));
@@ -110,7 +110,7 @@ public class DataAndTrialTests : GameTest
         var hud = Find<HUDManager>();
         Context.Store.Service = new PayingStore();
 
-        Click(Child(hud.PausePanel, "RestartButton"));
+        Click(Child(hud.PausePanel, "ReplayButton"));
         Click(Child(hud.buyPanel, "BuyButton"));
         Assert.True(Progress.IsUnlock());
         var reloaded = new GlobalDataMgr();
