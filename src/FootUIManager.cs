@@ -89,7 +89,7 @@ internal class FootUIManager : MonoBehaviour
             newHighScoreSprite.SetActive(false);
         }
 
-        // The best score comes from the save for the current profile, not from the arguments.
+        // The best score comes from the save, not from the arguments.
         GameModeProgress playerSave = ServiceLocator<GameContext>.Instance.GlobalDataMgr.GetGameModeProgress();
         GameModeRecord foot = playerSave.BuyDataMap["FootGameMode"].lBuyData;
         resultLabel.text = a_newScore.ToString();
