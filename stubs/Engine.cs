@@ -32,7 +32,7 @@ namespace UnityEngine
 
         public static bool operator ==(Object a, Object b)
         {
-            return ReferenceEquals(a, b) || (Alive(a) ? ReferenceEquals(a, b) : !Alive(b));
+            return ReferenceEquals(a, b) || (!Alive(a) && !Alive(b));
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
