@@ -221,8 +221,9 @@ internal static class Program
                 if (hit == null) return;
                 Console.WriteLine("[physics] " + (hit == "OnBallScored" ? "goal" : "junk hits the keeper"));
                 mode.SendMessage(hit, ball);
-                Label floating = new Label(mode.uiManager.floatingTextParent);
-                Show("score, combo, timer, popup", mode.uiManager.scoreLabel.text + ", " + mode.uiManager.comboLabel.text + ", " + mode.uiManager.timerLabel.text + ", " + floating);
+                UILabel[] popups = mode.uiManager.floatingTextParent.GetComponentsInChildren<UILabel>();
+                UILabel popup = popups[popups.Length - 1];
+                Show("score, combo, timer, popup", mode.uiManager.scoreLabel.text + ", " + mode.uiManager.comboLabel.text + ", " + mode.uiManager.timerLabel.text + ", " + popup.text + " " + popup.color);
             });
             Show("score", mode.uiManager.resultLabel.text);
             Show("best score", mode.uiManager.bestResultLabel.text);
@@ -236,17 +237,5 @@ internal static class Program
             }
         }
         Quit(hud);
-    }
-
-    /// <summary>The last floating text shown under the parent.</summary>
-    struct Label
-    {
-        readonly UILabel label;
-        public Label(GameObject parent)
-        {
-            UILabel[] all = parent.GetComponentsInChildren<UILabel>();
-            label = all.Length > 0 ? all[all.Length - 1] : null;
-        }
-        public override string ToString() { return label ? label.text + " " + label.color : "none"; }
     }
 }

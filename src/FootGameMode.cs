@@ -58,11 +58,12 @@ internal class FootGameMode : MSAGameMode, IStateManager
     {
         mLastScore = a_score;
         mLastRank = rankScores.Length + 1;
-        for (int i = rankScores.Length - 1; i >= 0; i--)
+        for (int i = 0; i < rankScores.Length; i++)
         {
             if (a_score >= rankScores[i])
             {
                 mLastRank = i + 1;
+                break;
             }
         }
         GameModeRecord record = ServiceLocator<GameContext>.Instance.GlobalDataMgr.GetGameModeProgress().BuyDataMap["FootGameMode"].lBuyData;
