@@ -1,12 +1,12 @@
 // The start. It does the engine's part and no more: registers the levels, creates the EntryPoint
-// object as the engine does at launch, runs frames, feeds the motion camera and the finish-line and
-// goal triggers as the engine's physics would, clicks what a player would click, and prints what the
-// game shows. Usage: dotnet run --project example -- [MenuGameMode|PoolGameMode|FootGameMode]
+// object as the engine does at launch, runs frames, feeds the motion camera and the finish line as
+// the engine's physics would, clicks what a player would click, and prints what the game shows. Usage: dotnet run --project example -- [MenuGameMode|PoolGameMode|FootGameMode]
 using System;
 using System.Collections.Generic;
 using System.IO;
 using Common;
 using UnityEngine;
+using static Scenes;
 
 internal static class Program
 {
@@ -19,8 +19,7 @@ internal static class Program
         Scenes.Register();
         Scenes.BuildEntryPoint(gameMode);
         Entered();
-        if (gameMode == "PoolGameMode") PlayPool();
-        else if (gameMode == "FootGameMode") PlayFoot();
+        if (ServiceLocator<GameContext>.Instance.GameModeMgr.ActiveUIRoot<PoolGameMode>()) PlayPool();
         else PlayMenu();
     }
 
@@ -31,15 +30,6 @@ internal static class Program
     }
 
     static void Show(string what, object value) { Console.WriteLine("  " + what + ": " + value); }
-
-    static T Find<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        foreach (Transform child in parent.GetComponentsInChildren<Transform>())
-            if (child.name == name) return child.gameObject;
-        return null;
-    }
 
     static void Click(GameObject button)
     {
@@ -109,19 +99,13 @@ internal static class Program
         }
     }
 
+    /// <summary>
+    /// Runs a race as the player swims: paused with the back key, replay asked from the pause (the buy
+    /// panel answers), paused again by the app, then the result, the gated replay and the quit.
+    /// </summary>
     static void PlayPool()
     {
         MotionSkeleton.activity = 0.06f;
-        Race(true);
-        Race(false);
-    }
-
-    /// <summary>
-    /// Runs a race as the player swims: the first is paused with the back key and restarted from the
-    /// pause; the second is paused by the app, goes to the result, and leaves for the menu.
-    /// </summary>
-    static void Race(bool restart)
-    {
         var mode = Find<PoolGameMode>();
         var ui = mode.GetComponent<PoolUIManager>();
         var hud = Find<HUDManager>();
@@ -143,26 +127,19 @@ internal static class Program
             {
                 paused = true;
                 Show("time, rank", ui.playSecTimerLabel.text + " " + ui.playMilliTimerLabel.text + ", " + ui.rankingSprite.spriteName);
-                if (restart)
-                {
-                    Application.platform = RuntimePlatform.Android;
-                    Console.WriteLine("> back key");
-                    Input.PressKey(KeyCode.Escape);
-                }
-                else
-                {
-                    Console.WriteLine("> the app is paused, then comes back");
-                    PlayerLoop.Pause(true);
-                    PlayerLoop.Pause(false);
-                }
+                Application.platform = RuntimePlatform.Android;
+                Console.WriteLine("> back key");
+                Input.PressKey(KeyCode.Escape);
                 PlayerLoop.Run(1f, Dt);
                 Show("pause panel shown, time scale", hud.PausePanel.activeSelf + ", " + Time.timeScale);
-                if (restart)
-                {
-                    Click(Child(hud.PausePanel, "RestartButton"));
-                    Entered();
-                    return;
-                }
+                Click(Child(hud.PausePanel, "ReplayButton"));
+                Show("buy panel", hud.buyPanel.activeSelf + ", " + hud.buyPanel.GetComponent<HUDBuyPanel>().messageLabel.text);
+                Click(Child(hud.buyPanel, "BackButton"));
+                Show("playing again, time scale", hud.HUDPanel.activeSelf + ", " + Time.timeScale);
+                Console.WriteLine("> the app is paused, then comes back");
+                PlayerLoop.Pause(true);
+                PlayerLoop.Pause(false);
+                Show("pause panel shown, time scale", hud.PausePanel.activeSelf + ", " + Time.timeScale);
                 Console.WriteLine("> back key");
                 Input.PressKey(KeyCode.Escape);
             }
@@ -174,7 +151,7 @@ internal static class Program
                 Show("activity warning shown", ui.activityWarningGO.activeSelf);
             }
         });
-        if (restart) return;
+        Show("result panel shown", hud.ResultPanel.activeSelf);
         Show("place", ui.resultRankingLabel.text);
         Show("time", ui.resultTimerLabel.text);
         Show("best time", ui.bestTimerLabel.text);
@@ -201,41 +178,5 @@ internal static class Program
         Click(box.yesButton);
         Entered();
         ShowCarousel(Find<GameModeSelectionPanel>());
-    }
-
-    static void PlayFoot()
-    {
-        var mode = Find<FootGameMode>();
-        var hud = Find<HUDManager>();
-        var ball = Scenes.Node("Ball");
-        ball.tag = "Ball";
-        for (int game = 1; game <= 2; game++)
-        {
-            float clock = 0f;
-            RunUntilState(mode, "FootPlayState");
-            RunUntilState(mode, "FootResultState", () =>
-            {
-                clock += Dt;
-                if (!(mode.GetCurrentState() is FootPlayState)) return;
-                string hit = clock % (game == 1 ? 3f : 7f) < Dt ? "OnBallScored" : (Mathf.Abs(clock - 10f) < Dt / 2 ? "OnJunkHit" : null);
-                if (hit == null) return;
-                Console.WriteLine("[physics] " + (hit == "OnBallScored" ? "goal" : "junk hits the keeper"));
-                mode.SendMessage(hit, ball);
-                UILabel[] popups = mode.uiManager.floatingTextParent.GetComponentsInChildren<UILabel>();
-                UILabel popup = popups[popups.Length - 1];
-                Show("score, combo, timer, popup", mode.uiManager.scoreLabel.text + ", " + mode.uiManager.comboLabel.text + ", " + mode.uiManager.timerLabel.text + ", " + popup.text + " " + popup.color);
-            });
-            Show("score", mode.uiManager.resultLabel.text);
-            Show("best score", mode.uiManager.bestResultLabel.text);
-            Show("rank", mode.uiManager.resultRankingLabel.text);
-            Show("medal", mode.uiManager.medalSprite.spriteName);
-            Show("new record", mode.uiManager.newHighScoreSprite.activeSelf);
-            if (game == 1)
-            {
-                Console.WriteLine("> play again");
-                mode.SendMessage("OnPlayAgainButtonPressed");
-            }
-        }
-        Quit(hud);
     }
 }

@@ -17,9 +17,23 @@ internal static class Scenes
         PlayerLoop.AddLevel("FootGameMode", BuildFoot);
     }
 
-    /// <summary>The object that the engine creates at launch.</summary>
+    /// <summary>
+    /// The object that the engine creates at launch. The requested game mode is started only when the
+    /// saved progress opens it; otherwise the start says it is locked and starts the menu.
+    /// </summary>
     internal static EntryPoint BuildEntryPoint(string gameModeToStart)
     {
+        var save = new GlobalDataMgr();
+        save.Load();
+        GameModeProgress progress = save.GetGameModeProgress();
+        string menu = ServiceLocator<GameContext>.Instance.GameModeMgr.GetDefaultGameModeName();
+        if (gameModeToStart != menu && !progress.IsUnlock(gameModeToStart))
+        {
+            System.TimeSpan left = progress.GetTimeUntilUnlockGameMode(gameModeToStart);
+            System.Console.WriteLine("[start] " + gameModeToStart + " is locked"
+                + (left > System.TimeSpan.Zero ? ", back in " + left.ToString(@"h\:mm\:ss") : " until the full game is bought"));
+            gameModeToStart = menu;
+        }
         EntryPoint entry = null;
         PlayerLoop.Build(() =>
         {
@@ -37,6 +51,16 @@ internal static class Scenes
         for (int i = 0; i < 600 && (Application.loadedLevelName != manager.GetCurrentGameModeName() || !manager.ActiveUIRoot<GameMode>()); i++)
             PlayerLoop.Frame(dt);
         return manager.ActiveUIRoot<GameMode>();
+    }
+
+    internal static T Find<T>() where T : Component { return (T)Object.FindObjectOfType(typeof(T)); }
+
+    /// <summary>A child by name, shown or hidden.</summary>
+    internal static GameObject Child(GameObject parent, string name)
+    {
+        foreach (Transform child in parent.GetComponentsInChildren<Transform>(true))
+            if (child.name == name) return child.gameObject;
+        return null;
     }
 
     internal static GameObject Node(string name, GameObject parent = null, bool active = true)
@@ -144,7 +168,6 @@ internal static class Scenes
         Button(pause.gameObject, "ResumeButton", "TogglePause");
         Button(pause.gameObject, "QuitButton", "Quit");
         Button(pause.gameObject, "ReplayButton", "OnReplay");
-        Button(pause.gameObject, "RestartButton", "Restart");
         Button(hud.ResultPanel, "ReplayButton", "ExecuteOnReplay");
         Button(hud.ResultPanel, "QuitButton", "Quit");
         Button(buy.gameObject, "BuyButton", "OnBuy");

@@ -99,7 +99,7 @@ internal class FootGameMode : MSAGameMode, IStateManager
 
     public void OnPauseStateEnter()
     {
-        AudioListener.pause = true;
+        //nothing to do
     }
 
     public void OnIntroStateExit()
@@ -124,6 +124,6 @@ internal class FootGameMode : MSAGameMode, IStateManager
 
     public void OnPauseStateExit()
     {
-        AudioListener.pause = false;
+        //nothing to do
     }
 }

@@ -96,7 +96,7 @@ public class FootResultState : ResultState
 
 	internal override void ShowResultPanel()
     {
-        // Without a linked animator the panel is never shown.
+        // The panel is shown on enter; without a linked animator it has no entrance.
         if (resultPanelAnimator)
         {
             resultPanelAnimator.SetTrigger("Display");

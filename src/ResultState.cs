@@ -1,5 +1,7 @@
+using UnityEngine;
+
 /// <summary>
-/// The result stays until a button asks for another state or mode.
+/// The result shows its panel and stays until a button asks for another state or mode.
 /// </summary>
 public class ResultState : GameState
 {
@@ -11,11 +13,15 @@ public class ResultState : GameState
         ShowResultPanel();
     }
 
+    /// <summary>
+    /// The panel is shown on enter; a result state may play its entrance here.
+    /// </summary>
     internal virtual void ShowResultPanel()
     {
-        if (HudManager)
-        {
-            HudManager.ShowPanel(HudManager.ResultPanel);
-        }
+    }
+
+    protected override GameObject GetPanel(HUDManager a_hud)
+    {
+        return a_hud.ResultPanel;
     }
 }

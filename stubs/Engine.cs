@@ -227,22 +227,23 @@ namespace UnityEngine
             return all.Length > 0 ? all[0] : default(T);
         }
 
-        /// <summary>Inactive children are always searched, whatever includeInactive says.</summary>
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
-        public T[] GetComponentsInChildren<T>()
+        /// <summary>This object and its children, leaving the inactive ones out unless includeInactive.</summary>
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
-            Collect(this, list);
+            Collect(this, list, includeInactive);
             return list.ToArray();
         }
 
-        static void Collect<T>(GameObject go, List<T> list)
+        static void Collect<T>(GameObject go, List<T> list, bool includeInactive)
         {
+            if (!includeInactive && !go.activeInHierarchy) return;
             foreach (Component c in go.components)
                 if (c is T t) list.Add(t);
             foreach (Transform child in go.transform.children)
-                Collect(child.gameObject, list);
+                Collect(child.gameObject, list, includeInactive);
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
@@ -267,9 +268,11 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
+        /// <summary>Calls the method on the components of an active object; an inactive one receives nothing.</summary>
         bool Deliver(string methodName, object value)
         {
             bool received = false;
+            if (!activeInHierarchy) return false;
             foreach (Component c in components.ToArray())
                 received |= PlayerLoop.Call(c, methodName, value);
             return received;
@@ -295,7 +298,7 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -488,7 +491,7 @@ namespace UnityEngine
         /// <summary>After a change of activity: Awake runs for the whole hierarchy first, then OnEnable or OnDisable.</summary>
         internal static void Refresh(GameObject go)
         {
-            var all = new List<Component>(go.GetComponentsInChildren<Component>());
+            var all = new List<Component>(go.GetComponentsInChildren<Component>(true));
             foreach (Component c in all) Awake(c);
             foreach (Component c in all) RefreshComponent(c);
         }

@@ -1,8 +1,8 @@
 using System;
-using AppStore;
 using Common;
 using UnityEngine;
 using Xunit;
+using static Scenes;
 
 public class DataAndTrialTests : GameTest
 {
@@ -75,7 +75,7 @@ public class DataAndTrialTests : GameTest
         Assert.True(Progress.IsUnlock("PoolGameMode"));
         Assert.Equal(TimeSpan.Zero, Progress.GetTimeUntilUnlockGameMode("PoolGameMode"));
 
-        Progress.SetBought();
+        BuyFullGame();
         Assert.True(Progress.IsUnlock("FootGameMode"));
     }
 
@@ -85,22 +85,27 @@ public class DataAndTrialTests : GameTest
         var pool = Boot<PoolGameMode>("PoolGameMode");
         var hud = Find<HUDManager>();
         var masks = Find<CountdownIGWidget>();
-        Progress.AddAttempt("PoolGameMode", 0d, 0d, 0d, 600f);
-        PlayerLoop.Frame(Dt);
-        Assert.Equal(1f, masks.replayMaskBtnPausePanel.color.a);
+        MotionSkeleton.activity = 1f;
+        RunUntil<PoolPlayState>(pool);
+        Assert.Equal((1f, 1f), (masks.replayMaskBtnPausePanel.color.a, masks.replayMaskBtnResultPanel.color.a));
 
-        Click(Child(hud.ResultPanel, "ReplayButton"));
-        Assert.True(hud.buyPanel.activeSelf);
-        Assert.Equal("Buy the full game to play again now", hud.buyPanel.GetComponent<HUDBuyPanel>().messageLabel.text);
+        hud.TogglePause();
         Click(Child(hud.PausePanel, "ReplayButton"));
+        Assert.True(hud.buyPanel.activeSelf);
         Assert.Equal("Buy the full game to restart at will", hud.buyPanel.GetComponent<HUDBuyPanel>().messageLabel.text);
-
         Click(Child(hud.buyPanel, "BuyButton"));
         Assert.True(hud.buyPanel.activeSelf);
         Assert.False(Progress.IsUnlock());
         Assert.Contains("[store] purchase of FullGame not paid", Output);
+        Click(Child(hud.buyPanel, "BackButton"));
+        Assert.Equal(1f, Time.timeScale);
+
+        RunUntil<RaceResultState>(pool);
+        Click(Child(hud.ResultPanel, "ReplayButton"));
+        Assert.True(hud.buyPanel.activeSelf);
+        Assert.Equal("Buy the full game to play again now", hud.buyPanel.GetComponent<HUDBuyPanel>().messageLabel.text);
         Run(1f);
-        Assert.True(pool);
+        Assert.Same(pool, Context.GameModeMgr.ActiveUIRoot<PoolGameMode>());
     }
 
     [Fact]
@@ -109,7 +114,9 @@ public class DataAndTrialTests : GameTest
         var pool = Boot<PoolGameMode>("PoolGameMode");
         var hud = Find<HUDManager>();
         Context.Store.Service = new PayingStore();
+        RunUntil<PoolPlayState>(pool);
 
+        hud.TogglePause();
         Click(Child(hud.PausePanel, "ReplayButton"));
         Click(Child(hud.buyPanel, "BuyButton"));
         Assert.True(Progress.IsUnlock());
@@ -119,12 +126,5 @@ public class DataAndTrialTests : GameTest
 
         Assert.NotSame(pool, Scenes.WaitForGameMode());
         Assert.Equal(0f, Find<CountdownIGWidget>().replayMaskBtnPausePanel.color.a);
-    }
-
-    /// <summary>A store that pays: it lives among the tests only.</summary>
-    private class PayingStore : IStoreService
-    {
-        public void RequestProducts(string[] productIds, Action<StoreProduct[]> onLoaded) { onLoaded(new StoreProduct[0]); }
-        public void Purchase(string productId, Action<string, bool> onDone) { onDone(productId, true); }
     }
 }

@@ -4,6 +4,8 @@ using Xunit;
 
 public class FootTests : GameTest
 {
+    public FootTests() { BuyFullGame(); }
+
     private static FootPlayState Play(FootGameMode foot)
     {
         var play = RunUntil<FootPlayState>(foot);
@@ -12,16 +14,22 @@ public class FootTests : GameTest
     }
 
     [Fact]
-    public void A_game_counts_its_goals_and_ends_on_the_result_with_the_best_score()
+    public void A_game_counts_its_goals_and_ends_on_the_result_with_the_best_score_then_replays_and_quits()
     {
         var foot = Boot<FootGameMode>("FootGameMode");
+        var hud = Scenes.Find<HUDManager>();
         GameObject ball = Scenes.Node("Ball");
+        Assert.IsType<FootIntroState>(RunUntil<FootIntroState>(foot, 1f));
         Play(foot);
         for (int i = 0; i < 3; i++) foot.SendMessage("OnBallScored", ball);
         Assert.Equal("60", foot.uiManager.scoreLabel.text);
         Assert.Equal(3, foot.uiManager.floatingTextParent.transform.childCount);
-        RunUntil<FootResultState>(foot);
+        Assert.IsType<FootOutroState>(RunUntil<FootOutroState>(foot, 31f));
+        Assert.IsType<FootResultState>(RunUntil<FootResultState>(foot, 2f));
+        Run(3f);
 
+        Assert.IsType<FootResultState>(foot.GetCurrentState());
+        Assert.True(hud.ResultPanel.activeSelf);
         Assert.Equal("60", foot.uiManager.resultLabel.text);
         Assert.Equal("60", foot.uiManager.bestResultLabel.text);
         Assert.Equal("#4", foot.uiManager.resultRankingLabel.text);
@@ -37,6 +45,10 @@ public class FootTests : GameTest
         Assert.Equal("60", foot.uiManager.bestResultLabel.text);
         Assert.False(foot.uiManager.newHighScoreSprite.activeSelf);
         Assert.Equal(60, Progress.BuyDataMap["FootGameMode"].lBuyData.ScoreDatas["MSMenuGameMode"]);
+
+        Click(Scenes.Child(hud.ResultPanel, "QuitButton"));
+        Click(Scenes.Find<BKMessageBox>().yesButton);
+        Assert.IsType<MSMenuGameMode>(Scenes.WaitForGameMode());
     }
 
     [Fact]

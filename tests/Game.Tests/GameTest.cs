@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using AppStore;
 using Common;
 using UnityEngine;
 using Xunit;
@@ -30,6 +31,7 @@ public abstract class GameTest : IDisposable
         MotionSkeleton.activity = 0f;
         MotionSkeleton.permissionRequests = 0;
         Debug.errorCount = 0;
+        typeof(BKMessageBox).GetField("OnMessageBoxResult", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Console.SetOut(mOutput);
     }
 
@@ -45,19 +47,18 @@ public abstract class GameTest : IDisposable
 
     internal static GameModeProgress Progress { get { return Context.GlobalDataMgr.GetGameModeProgress(); } }
 
+    /// <summary>Buys the full game through the game's purchase, from the paying store that only the tests hold.</summary>
+    internal static void BuyFullGame()
+    {
+        Context.Store.Service = new PayingStore();
+        Context.BuyFullGame(() => { }, () => { });
+    }
+
+    /// <summary>Starts as the example does: a mode that the saved progress keeps locked starts the menu.</summary>
     protected static T Boot<T>(string gameMode) where T : GameMode
     {
         Scenes.BuildEntryPoint(gameMode);
         return (T)Scenes.WaitForGameMode();
-    }
-
-    protected static T Find<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
-
-    protected static GameObject Child(GameObject parent, string name)
-    {
-        foreach (Transform child in parent.GetComponentsInChildren<Transform>())
-            if (child.name == name) return child.gameObject;
-        return null;
     }
 
     protected static void Click(GameObject button)
@@ -84,4 +85,11 @@ public class Receiver : MonoBehaviour
     private void PlaySound(string sound) { Messages.Add("PlaySound " + sound); }
     private void Okay() { Messages.Add("Okay"); }
     private void Error() { Messages.Add("Error"); }
+}
+
+/// <summary>A store that pays: it lives among the tests only.</summary>
+internal class PayingStore : IStoreService
+{
+    public void RequestProducts(string[] productIds, Action<StoreProduct[]> onLoaded) { onLoaded(new StoreProduct[0]); }
+    public void Purchase(string productId, Action<string, bool> onDone) { onDone(productId, true); }
 }

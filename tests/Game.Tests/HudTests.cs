@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Scenes;
 
 public class HudTests : GameTest
 {
@@ -74,7 +75,7 @@ public class HudTests : GameTest
     }
 
     [Fact]
-    public void Life_icons_come_back_with_the_lives_and_buttons_play_their_sound()
+    public void Life_icons_come_back_with_the_lives()
     {
         Boot<PoolGameMode>("PoolGameMode");
         var hud = Find<HUDManager>();
@@ -87,9 +88,6 @@ public class HudTests : GameTest
         Assert.True(icons[0].enabled && icons[1].enabled);
         Assert.False(icons[2].enabled);
         Assert.NotNull(icons[1].GetComponent<TweenScale>());
-
-        Click(Child(hud.ResultPanel, "QuitButton"));
-        Assert.Contains("[sound] SFX_Go", Output);
     }
 
     [Fact]

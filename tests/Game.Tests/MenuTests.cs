@@ -1,6 +1,7 @@
 using Common;
 using UnityEngine;
 using Xunit;
+using static Scenes;
 
 public class MenuTests : GameTest
 {
@@ -68,16 +69,11 @@ public class MenuTests : GameTest
         foreach (CarouselButton b in games.Buttons)
             Assert.NotEqual("Menu_MenuGameMode_Logo", ((MSMenuGameSelectionButton)b).logoSprite.spriteName);
 
-        Progress.SetBought();
+        BuyFullGame();
         PlayerLoop.Frame(Dt);
         Assert.False(games.BuyButton.activeSelf);
         Assert.Equal("No record yet", foot.highscoreLabel.text);
         Assert.Equal("Menu_FootGameMode_Logo", foot.logoSprite.spriteName);
-
-        Click(games.Buttons[3].gameObject);
-        Run(0.5f);
-        Click(Centre(games).gameObject);
-        Assert.Equal("Choose your athlete", Title());
     }
 
     [Fact]

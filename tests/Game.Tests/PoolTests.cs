@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Common;
 using UnityEngine;
 using Xunit;
+using static Scenes;
 
 public class PoolTests : GameTest
 {
