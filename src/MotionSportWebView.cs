@@ -41,7 +41,7 @@ public class MotionSportWebView : WebViewBehavior, IWebViewCallback
     private int iMarginRight { get {
             if (objOnRight != null) {
                 if (mRaycastFinderDummyPosCam != null) {
-                    return (int)(Screen.width - (mRaycastFinderDummyPosCam.WorldToScreenPoint(objOnRight.gameObject.transform.position).x + objOnRight.width / 2f + margeRight));
+                    return (int)(Screen.width - mRaycastFinderDummyPosCam.WorldToScreenPoint(objOnRight.gameObject.transform.position).x + objOnRight.width / 2f + margeRight);
                 }
             }
 

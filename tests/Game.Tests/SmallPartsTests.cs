@@ -157,13 +157,15 @@ public class SmallPartsTests : GameTest
             view.objOnLeft.transform.position = new Vector3(-4f, 0f, 0f);
             view.objOnTop = Scenes.Add<UISprite>(null, "Top");
             view.objOnTop.transform.position = new Vector3(0f, 3f, 0f);
+            view.objOnRight = Scenes.Add<UISprite>(null, "Right");
+            view.objOnRight.transform.position = new Vector3(4f, 0f, 0f);
             view.margeRight = 10f;
         });
         view.gameObject.SetActive(true);
 
         Assert.True(view.visibility);
         Assert.Equal("https://example.org/news", view.url);
-        Assert.Equal((440, 222, 10, 0), (view.marginLeft, view.marginTop, view.marginRight, view.marginBottom));
+        Assert.Equal((440, 222, 450, 0), (view.marginLeft, view.marginTop, view.marginRight, view.marginBottom));
         view.gameObject.SetActive(false);
         Assert.False(view.visibility);
 
