@@ -1,8 +1,8 @@
 // The start. It does the engine's part and no more: registers the levels, creates the EntryPoint
 // object as the engine does at launch, runs frames, feeds the motion camera and the finish line as
-// the engine's physics would, clicks what a player would click, and prints what the game shows. Usage: dotnet run --project example -- [MenuGameMode|PoolGameMode|FootGameMode]
+// the engine's physics would, clicks what a player would click, and prints what the game shows.
+// Usage: dotnet run --project example -- [MenuGameMode|PoolGameMode|FootGameMode]
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Common;
 using UnityEngine;
@@ -101,7 +101,8 @@ internal static class Program
 
     /// <summary>
     /// Runs a race as the player swims: paused with the back key, replay asked from the pause (the buy
-    /// panel answers), paused again by the app, then the result, the gated replay and the quit.
+    /// panel answers), paused again by the app, then the result, the gated replay and the quit (No stays,
+    /// Yes goes to the menu).
     /// </summary>
     static void PlayPool()
     {
@@ -163,12 +164,6 @@ internal static class Program
         Click(Child(hud.buyPanel, "BuyButton"));
         Show("back on the buy panel", hud.buyPanel.activeSelf);
         Click(Child(hud.buyPanel, "BackButton"));
-        Quit(hud);
-    }
-
-    /// <summary>Quits through the confirmation: No stays, Yes goes to the menu.</summary>
-    static void Quit(HUDManager hud)
-    {
         var box = Find<BKMessageBox>();
         Click(Child(hud.ResultPanel, "QuitButton"));
         Show("message", box.textLabel.text);

@@ -419,7 +419,7 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IRaceStateManager
         ServiceLocator<GameContext>.Instance.SoundManager.PostEvent("VO_Fourth");
     }
     /// <summary>
-    ///  Once the result voice is over, plays the pool's ambience
+    ///  Once the result voice is over, plays the crowd's ambience
     /// </summary>
     private System.Collections.IEnumerator DelayAndAmbient()
     {

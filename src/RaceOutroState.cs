@@ -5,32 +5,51 @@ using UnityEngine;
 /// </summary>
 class RaceOutroState : OutroState
 {
+    //--------------------------------------
+    // Inspector
+    //--------------------------------------
+
     public float waitBeforeResult = 1.0f;
 
-    private float mTimer;
-    private ARaceGame mRaceGame;
+    //--------------------------------------
+    // Private
+    //--------------------------------------
+
+    /// <summary>
+    /// The current timer.
+    /// </summary>
+    private float curTimer;
+
+    /// <summary>
+    /// The race game mode.
+    /// </summary>
+    private ARaceGame raceGameMode;
+
+    //--------------------------------------
+    // Override
+    //--------------------------------------
 
     internal override void OnEnter()
     {
         base.OnEnter();
-        mTimer = 0.0f;
-        mRaceGame = GetComponent<ARaceGame>();
-        mRaceGame.OnOutroStateEnter();
+        curTimer = 0.0f;
+        raceGameMode = GetComponent<ARaceGame>();
+        raceGameMode.OnOutroStateEnter();
     }
 
     internal override int Tick()
     {
-        if (mRaceGame.FinishedRacers < mRaceGame.Racers.Count)
+        if (raceGameMode.FinishedRacers < raceGameMode.Racers.Count)
         {
             return defaultTransition;
         }
-        mTimer += Time.deltaTime;
-        return mTimer < waitBeforeResult ? defaultTransition : base.Tick();
+        curTimer += Time.deltaTime;
+        return curTimer < waitBeforeResult ? defaultTransition : base.Tick();
     }
 
     internal override void OnExit()
     {
         base.OnExit();
-        mRaceGame.OnOutroStateExit();
+        raceGameMode.OnOutroStateExit();
     }
 }

@@ -3,18 +3,29 @@
 /// </summary>
 class RaceResultState : ResultState
 {
-    private ARaceGame mRaceGame;
+    //--------------------------------------
+    // Private
+    //--------------------------------------
+
+    /// <summary>
+    /// The race game mode.
+    /// </summary>
+    private ARaceGame raceGameMode;
+
+    //--------------------------------------
+    // Override
+    //--------------------------------------
 
     internal override void OnEnter()
     {
         base.OnEnter();
-        mRaceGame = GetComponent<ARaceGame>();
-        mRaceGame.OnResultStateEnter();
+        raceGameMode = GetComponent<ARaceGame>();
+        raceGameMode.OnResultStateEnter();
     }
 
     internal override void OnExit()
     {
         base.OnExit();
-        mRaceGame.OnResultStateExit();
+        raceGameMode.OnResultStateExit();
     }
 }

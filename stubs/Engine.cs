@@ -69,7 +69,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject s, Transform parent, Dictionary<Object, Object> map)
         {
-            var c = new GameObject(parent == null ? s.name + "(Clone)" : s.name) { tag = s.tag, layer = s.layer };
+            var c = new GameObject(parent == null ? s.name + "(Clone)" : s.name) { tag = s.tag };
             c.activeSelfField = s.activeSelf;
             c.transform.parentField = parent;
             if (parent != null) parent.children.Add(c.transform);
@@ -135,11 +135,8 @@ namespace UnityEngine
         internal bool assetField;
 
         public string tag = "Untagged";
-        public int layer;
 
         public Transform transform { get; private set; }
-
-        public GameObject() : this("GameObject") { }
 
         public GameObject(string name)
         {
@@ -305,14 +302,10 @@ namespace UnityEngine
             gameObject.SendMessage(methodName, value, options);
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, null, options); }
-
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             gameObject.SendMessageUpwards(methodName, value, options);
         }
-
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { gameObject.SendMessageUpwards(methodName, null, options); }
     }
 
     public class Behaviour : Component
@@ -419,7 +412,7 @@ namespace UnityEngine
                 if (go.transform.parent == null) DestroyNow(go);
             objects.Clear(); toDestroy.Clear(); coroutines.Clear(); invokes.Clear(); levels.Clear();
             pendingLevel = null; pendingOperation = null;
-            Time.time = 0f; Time.timeScale = 1f; Time.deltaTime = 0f; Time.frameCount = 0;
+            Time.time = 0f; Time.timeScale = 1f; Time.deltaTime = 0f;
             Input.touches = new Touch[0];
             Application.loadedLevelName = string.Empty;
             AudioListener.pause = false;
@@ -439,7 +432,6 @@ namespace UnityEngine
         {
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.frameCount++;
             if (pendingLevel != null) LoadPendingLevel();
             var all = new List<Component>();
             foreach (GameObject go in objects.ToArray())

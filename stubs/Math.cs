@@ -1,5 +1,5 @@
 // Stand-in for the game engine's maths and transform types (UnityEngine): Vector2/3, Quaternion,
-// Color, Mathf, Random (seedable, with the engine's int and float bounds) and Transform.
+// Color, Mathf, Random (with the engine's int and float bounds) and Transform.
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static Vector2 zero { get { return new Vector2(0f, 0f); } }
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -97,8 +96,6 @@ namespace UnityEngine
     {
         static System.Random generator = new System.Random();
 
-        public static void InitState(int seed) { generator = new System.Random(seed); }
-
         /// <summary>An int from min (inclusive) to max (exclusive); with max below min, from max (exclusive) to min (inclusive).</summary>
         public static int Range(int min, int max)
         {
@@ -140,7 +137,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return children[index]; }
 
-        public Transform Find(string name) { return children.Find(c => c.name == name); }
 
         Vector3 LossyScale { get { return parentField == null ? localScale : Vector3.Scale(parentField.LossyScale, localScale); } }
 

@@ -23,7 +23,7 @@ public static class MotionSkeleton
 
 public static class MotionTracker
 {
-    public enum EOutOfBoundType { Idle, Left, Right, Near, Far }
+    public enum EOutOfBoundType { Idle, Left }
 
     public delegate void OutOfBoundsHandler(EOutOfBoundType type);
 

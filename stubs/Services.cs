@@ -18,7 +18,6 @@ namespace UnityEngine
         public static float deltaTime;
         public static float timeScale = 1f;
         public static float time;
-        public static int frameCount;
     }
 
     public static class Debug
@@ -26,7 +25,6 @@ namespace UnityEngine
         /// <summary>Host side: how many errors were logged.</summary>
         public static int errorCount;
 
-        public static void Log(object message) { Console.WriteLine(message); }
 
         public static void LogError(object message)
         {
@@ -49,11 +47,10 @@ namespace UnityEngine
         public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
     }
 
-    public enum KeyCode { None, Escape, Return, Space }
+    public enum KeyCode { None, Escape }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
     }
 
@@ -71,7 +68,7 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
     }
 
-    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, Android }
 
     public static class Application
     {

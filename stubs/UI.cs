@@ -43,7 +43,7 @@ public class UIFont : MonoBehaviour { }
 /// <summary>Animates from 0 to 1 over its duration once played; Sample applies a given factor.</summary>
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
+    public enum Method { Linear }
 
     public Method method = Method.Linear;
     public int tweenGroup;

@@ -4,8 +4,8 @@ namespace Common
 {
     /// <summary>
     /// The best result of a game mode: a race keeps its best time and the place of that race, the
-    /// football game its best score and its rank. ScoreDatas holds what the menu shows, under MenuKey:
-    /// the best score, or the race's place.
+    /// football game its best score and its rank. ScoreDatas, under MenuKey, holds the best score, or
+    /// the race's place; the menu shows that score, or the race's time, with the medal of the place.
     /// </summary>
     internal class GameModeRecord : IXmlPersistable
     {
