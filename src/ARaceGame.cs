@@ -1,6 +1,7 @@
 using Common;
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 
 /// <summary>
@@ -516,7 +517,7 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IRaceStateManager
         
         if(!bestTime.time.Equals(string.Empty))
         {
-            if(!(float.Parse(bestTime.time) > finishTime))
+            if(!(float.Parse(bestTime.time, CultureInfo.InvariantCulture) > finishTime))
             {
                 isNewHighScore = false;
                 return;
@@ -524,7 +525,7 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IRaceStateManager
         }
 
         isNewHighScore = true;
-        gameMoveData.lBuyData = new GameModeRecord(finishTime.ToString(), racePlace);
+        gameMoveData.lBuyData = new GameModeRecord(finishTime.ToString(CultureInfo.InvariantCulture), racePlace);
         ServiceLocator<GameContext>.Instance.GlobalDataMgr.SynchronizeSaveData();
     }
     /// <summary>

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.IO;
 using Common;
 
@@ -39,7 +40,7 @@ public class TinyXmlWriter
     //-------------------------
     internal void WriteElement(string a_tag, float a_value)
     {
-        mString = mString + "<" + a_tag + ">" + a_value + "</" + a_tag + ">\n";
+        mString = mString + "<" + a_tag + ">" + a_value.ToString(CultureInfo.InvariantCulture) + "</" + a_tag + ">\n";
     }
     //-------------------------
     internal void WriteElement(string a_tag, int a_value)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Common
 {
@@ -56,7 +57,7 @@ namespace Common
 
         internal string Stringify()
         {
-            return time == string.Empty ? "--" : StringifyTime(float.Parse(time));
+            return time == string.Empty ? "--" : StringifyTime(float.Parse(time, CultureInfo.InvariantCulture));
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
 using System.Text;
@@ -271,7 +272,7 @@ public class TinyXmlReader
 
         bool finalRes = ReadUntil(a_tag);
 
-        return float.TryParse(result, out a_value);
+        return float.TryParse(result, NumberStyles.Float, CultureInfo.InvariantCulture, out a_value);
     }
     //-----------------------------------------------
     internal bool ReadBool(string a_tag, out bool a_value)

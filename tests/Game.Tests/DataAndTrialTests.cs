@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Common;
 using UnityEngine;
 using Xunit;
@@ -7,10 +8,11 @@ using static Scenes;
 public class DataAndTrialTests : GameTest
 {
     [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void What_the_writer_saves_the_reader_reads_back(bool compress)
+    [InlineData(false, "de-DE", "")]
+    [InlineData(true, "", "de-DE")]
+    public void What_the_writer_saves_the_reader_reads_back(bool compress, string writerCulture, string readerCulture)
     {
+        CultureInfo.CurrentCulture = new CultureInfo(writerCulture);
         var date = new SerializableDateTime(new DateTime(2026, 12, 18, 10, 30, 5));
         var span = new SerializableTimeSpan(new TimeSpan(2, 3, 4));
         var writer = new TinyXmlWriter(null, true);
@@ -24,6 +26,7 @@ public class DataAndTrialTests : GameTest
         writer.SaveToFile(compress);
         Assert.DoesNotContain("Name", writer.Buffer);
 
+        CultureInfo.CurrentCulture = new CultureInfo(readerCulture);
         var reader = new TinyXmlReader(writer.Buffer, true);
         string name;
         bool flag;
@@ -44,6 +47,7 @@ public class DataAndTrialTests : GameTest
     [Fact]
     public void Progress_and_language_saved_in_one_start_are_there_in_the_next()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Progress.BuyDataMap["PoolGameMode"].lBuyData = new GameModeRecord("31.5", 2);
         Progress.AddAttempt("PoolGameMode", 0d, 0d, 0d, 600f);
         Context.GlobalDataMgr.GetLanguageStore().SetData("French");

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using AppStore;
@@ -31,6 +32,7 @@ public abstract class GameTest : IDisposable
         MotionSkeleton.activity = 0f;
         MotionSkeleton.permissionRequests = 0;
         Debug.errorCount = 0;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         typeof(BKMessageBox).GetField("OnMessageBoxResult", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Console.SetOut(mOutput);
     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Common;
 using UnityEngine;
 using Xunit;
@@ -80,12 +81,13 @@ public class PoolTests : GameTest
         var pool = Boot<PoolGameMode>("PoolGameMode");
         GameModeBuyData data = Progress.BuyDataMap["PoolGameMode"];
 
-        pool.RecordFinishTime(20f);
-        Assert.Equal("20", data.lBuyData.time);
-        pool.RecordFinishTime(25f);
-        Assert.Equal("20", data.lBuyData.time);
-        pool.RecordFinishTime(15f);
-        Assert.Equal("15", data.lBuyData.time);
+        pool.RecordFinishTime(20.5f);
+        Assert.Equal("20.5", data.lBuyData.time);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        pool.RecordFinishTime(25.5f);
+        Assert.Equal("20.5", data.lBuyData.time);
+        pool.RecordFinishTime(15.5f);
+        Assert.Equal("15.5", data.lBuyData.time);
     }
 
     [Fact]
