@@ -337,7 +337,6 @@ public class HUDManager : MonoBehaviour
     {
         eOnGameCustomExit += ExitToRestart;
         AskGameExitConfirmation();
-        ExitToRestart();
 
     }
 

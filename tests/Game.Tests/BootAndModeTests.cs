@@ -43,11 +43,16 @@ public class BootAndModeTests : GameTest
     }
 
     [Fact]
-    public void Restart_from_the_hud_reloads_the_current_mode_and_leaves_the_old_one()
+    public void Restart_from_the_hud_asks_first_then_reloads_the_current_mode_and_leaves_the_old_one()
     {
         var pool = Boot<PoolGameMode>("PoolGameMode");
+        var box = Find<BKMessageBox>();
         RunUntil<RaceIntroState>(pool);
         Find<HUDManager>().SendMessage("Restart");
+        Run(1f);
+        Assert.True(box.panel.activeSelf);
+        Assert.Same(pool, Context.GameModeMgr.ActiveUIRoot<PoolGameMode>());
+        Click(box.yesButton);
 
         var again = (PoolGameMode)Scenes.WaitForGameMode();
         Assert.NotSame(pool, again);
