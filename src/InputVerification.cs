@@ -168,7 +168,7 @@ class InputVerification : MonoBehaviour
         mStartPointTouch = new Vector2(-1f, -1f);
         mStartMouvement = false;
         mOldTransversalAxis = 0;
-        mIsTouchInGoodWay = false;
+        mIsTouchInGoodWay = true;
         mColdownBefor2Results = 0f;
     }
     //
@@ -219,9 +219,12 @@ class InputVerification : MonoBehaviour
             {
                 vMiddleScreen.x += touch.position.x;
                 vMiddleScreen.y += touch.position.y;
-                vMiddleScreen.x /= 2;
-                vMiddleScreen.y /= 2;
             }
+        }
+        if (Input.touches.Length > 1)
+        {
+            vMiddleScreen.x /= Input.touches.Length;
+            vMiddleScreen.y /= Input.touches.Length;
         }
         return vMiddleScreen;
     }

@@ -48,6 +48,7 @@ public class PoolUIManager : MonoBehaviour, IRaceUIManager
         {
             enabled = false;
             Debug.LogError("PoolUIManager - Unlinked property");
+            return;
         }
         activityWarningGO.SetActive(false);
 

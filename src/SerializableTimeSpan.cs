@@ -16,7 +16,7 @@ public class SerializableTimeSpan : IXmlPersistable
     //----------------------------
     public SerializableTimeSpan(TimeSpan pTimeSpan)
     {
-        hours = pTimeSpan.Hours;
+        hours = (int)pTimeSpan.TotalHours;
         minutes = pTimeSpan.Minutes;
         seconds = pTimeSpan.Seconds;
     }
