@@ -73,7 +73,7 @@ public class GUISoundManager
 			Sources[Index].Stop();
 		}
 		Sources[Index].clip = Sounds[SoundName];
-		Sources[Index].ui(AudioCategory.Gui);
+		Sources[Index].SetCategoryVolume(AudioCategory.Gui);
 		Sources[Index].Play();
 		Index = (Index + 1) % Sources.Length;
 	}

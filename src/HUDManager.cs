@@ -327,7 +327,7 @@ public class HUDManager : MonoBehaviour
             eOnGameCustomExit -= ExitToQuit;
 
 
-        ServiceLocator<GameContext>.Instance.SoundManager.tz();
+        ServiceLocator<GameContext>.Instance.SoundManager.StopAll();
 
         LoadGameMode("MenuGameMode");
     }

@@ -66,11 +66,11 @@ public class TinyXmlWriter
     {
         if (a_compress)
         {
-            mString = "[CPR]" + System.Text.Encoding.UTF8.GetString(ByteCompressor.wq(System.Text.Encoding.UTF8.GetBytes(mString)));
+            mString = "[CPR]" + System.Text.Encoding.UTF8.GetString(ByteCompressor.Compress(System.Text.Encoding.UTF8.GetBytes(mString)));
 
         }
 
-        mString = XmlTextCodec.xb(mString);
+        mString = XmlTextCodec.Encode(mString);
 
         if (writer != null)
         {

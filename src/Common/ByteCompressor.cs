@@ -6,12 +6,12 @@ using System.Text;
 namespace Common
 {
     /// <summary>
-    /// Compresses the save: wq deflates the bytes and gives them as Base64 text, so that the result is
-    /// valid UTF-8; wr undoes it.
+    /// Compresses the save: Compress deflates the bytes and gives them as Base64 text, so that the
+    /// result is valid UTF-8; Decompress undoes it.
     /// </summary>
     internal static class ByteCompressor
     {
-        internal static byte[] wq(byte[] a_bytes)
+        internal static byte[] Compress(byte[] a_bytes)
         {
             using (MemoryStream output = new MemoryStream())
             {
@@ -23,7 +23,7 @@ namespace Common
             }
         }
 
-        internal static byte[] wr(byte[] a_bytes)
+        internal static byte[] Decompress(byte[] a_bytes)
         {
             using (MemoryStream input = new MemoryStream(Convert.FromBase64String(Encoding.ASCII.GetString(a_bytes))))
             using (DeflateStream inflate = new DeflateStream(input, CompressionMode.Decompress))

@@ -10,7 +10,7 @@ namespace Common
 
         static GameModeCatalog()
         {
-            awp = new string[] { "MenuGameMode", "PoolGameMode", "FootGameMode", "RunGameMode", "SkiGameMode" };
+            GameModes = new string[] { "MenuGameMode", "PoolGameMode", "FootGameMode", "RunGameMode", "SkiGameMode" };
             List<string> modes = new List<string>();
             modes.Add("PoolGameMode");
             awq = modes;

@@ -53,12 +53,12 @@ namespace Common
 
         internal string GetDefaultGameModeName()
         {
-            return ContextSettings.awp[0];
+            return ContextSettings.GameModes[0];
         }
 
         internal string[] GetLaunchableGameMode()
         {
-            return ContextSettings.awp;
+            return ContextSettings.GameModes;
         }
 
         /// <summary>

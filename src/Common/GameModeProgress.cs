@@ -17,7 +17,7 @@ namespace Common
 
         internal GameModeProgress()
         {
-            foreach (string mode in ContextSettings.awp)
+            foreach (string mode in ContextSettings.GameModes)
             {
                 BuyDataMap[mode] = new GameModeBuyData();
             }

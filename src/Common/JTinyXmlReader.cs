@@ -9,16 +9,16 @@ using Common;
 namespace Common
 {
     /// <summary>
-    /// The save file's text encoding: xb encodes the text as Base64 of its UTF-8 bytes, xc decodes it.
+    /// The save file's text encoding: Base64 of the text's UTF-8 bytes.
     /// </summary>
     internal partial class XmlTextCodec
     {
-        internal static string xb(string a_text)
+        internal static string Encode(string a_text)
         {
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(a_text));
         }
 
-        internal static string xc(string a_text)
+        internal static string Decode(string a_text)
         {
             return Encoding.UTF8.GetString(Convert.FromBase64String(a_text));
         }
@@ -77,14 +77,14 @@ public class TinyXmlReader
             tBuffer = inputString;
         }
 
-        tBuffer = XmlTextCodec.xc(tBuffer);
+        tBuffer = XmlTextCodec.Decode(tBuffer);
 
         if (tBuffer.StartsWith("[CPR]"))
         {
             tBuffer = tBuffer.Remove(0, 5);
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(tBuffer);
 
-            bytes = ByteCompressor.wr(bytes);
+            bytes = ByteCompressor.Decompress(bytes);
 
             tBuffer = System.Text.Encoding.UTF8.GetString(bytes);
 

@@ -42,7 +42,7 @@ namespace Common
         /// <summary>
         /// Stops every sound.
         /// </summary>
-        internal void tz()
+        internal void StopAll()
         {
             Stop(true);
             Stop(false);
@@ -88,7 +88,7 @@ namespace Common
             source.transform.position = a_position;
             source.clip = clip;
             source.loop = a_loop;
-            source.ui(a_loop ? AudioCategory.Music : AudioCategory.Sfx);
+            source.SetCategoryVolume(a_loop ? AudioCategory.Music : AudioCategory.Sfx);
             source.Play();
             return id;
         }
