@@ -58,7 +58,7 @@ public abstract class CarouselBase : BasePanel
 
 	private float DragDelta;
 
-	private Vector2 ScreenSize = default(Vector2);
+	private Vector2 ScreenSize;
 
 	private float HorizontalFactorCorrection = 1f;
 
@@ -162,29 +162,29 @@ public abstract class CarouselBase : BasePanel
 		// A negative selection leaves both the buttons and SelectedElementIndex unchanged.
 		if (SelectedElement >= 0 && elementCount >= 0)
 		{
-			int num = SelectedElement;
-			SetButtonCheck(MiddleButtonIndex, num);
-			for (int num2 = MiddleButtonIndex - 1; num2 >= 0; num2--)
+			int elementIndex = SelectedElement;
+			SetButtonCheck(MiddleButtonIndex, elementIndex);
+			for (int buttonIndex = MiddleButtonIndex - 1; buttonIndex >= 0; buttonIndex--)
 			{
-				num--;
+				elementIndex--;
 				// When looping, the index wraps around. With 5 elements and 0 selected, the left
 				// neighbour shows element 4. Without looping the index stays negative, so the
 				// button is hidden.
-				if (num < 0 && loopingCarousel)
+				if (elementIndex < 0 && loopingCarousel)
 				{
-					num = elementCount - 1;
+					elementIndex = elementCount - 1;
 				}
-				SetButtonCheck(num2, num);
+				SetButtonCheck(buttonIndex, elementIndex);
 			}
-			num = SelectedElement;
-			for (int num3 = MiddleButtonIndex + 1; num3 < Buttons.Length; num3++)
+			elementIndex = SelectedElement;
+			for (int buttonIndex = MiddleButtonIndex + 1; buttonIndex < Buttons.Length; buttonIndex++)
 			{
-				num++;
-				if (num > elementCount - 1 && loopingCarousel)
+				elementIndex++;
+				if (elementIndex > elementCount - 1 && loopingCarousel)
 				{
-					num = 0;
+					elementIndex = 0;
 				}
-				SetButtonCheck(num3, num);
+				SetButtonCheck(buttonIndex, elementIndex);
 			}
 			SelectedElementIndex = SelectedElement;
 		}
@@ -192,22 +192,22 @@ public abstract class CarouselBase : BasePanel
 
 	private void InitializeTweeners()
 	{
-		UITweener[] componentsInChildren = GetComponentsInChildren<UITweener>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		UITweener[] tweeners = GetComponentsInChildren<UITweener>();
+		for (int i = 0; i < tweeners.Length; i++)
 		{
 			// Tween group 1 animates moves to the left and group 2 moves to the right. Every
 			// tweener is disabled so that it moves only when this class calls Sample.
-			componentsInChildren[i].method = UITweener.Method.Linear;
-			if (componentsInChildren[i].tweenGroup == 1)
+			tweeners[i].method = UITweener.Method.Linear;
+			if (tweeners[i].tweenGroup == 1)
 			{
-				GoingLeftTweeners.Add(componentsInChildren[i]);
+				GoingLeftTweeners.Add(tweeners[i]);
 			}
-			else if (componentsInChildren[i].tweenGroup == 2)
+			else if (tweeners[i].tweenGroup == 2)
 			{
-				GoingRightTweeners.Add(componentsInChildren[i]);
+				GoingRightTweeners.Add(tweeners[i]);
 			}
-			componentsInChildren[i].StopAllCoroutines();
-			componentsInChildren[i].enabled = false;
+			tweeners[i].StopAllCoroutines();
+			tweeners[i].enabled = false;
 		}
 	}
 
@@ -240,21 +240,21 @@ public abstract class CarouselBase : BasePanel
 
 	private void GoToNextIndex(int Step)
 	{
-		int num = SelectedElementIndex + Step;
-		bool flag = false;
-		if (num < 0)
+		int newIndex = SelectedElementIndex + Step;
+		bool pastEnd = false;
+		if (newIndex < 0)
 		{
 			// Without looping the index is clamped to the end. Zero velocity with Factor 1 makes
 			// sliding stop there.
-			num = ((!loopingCarousel) ? 0 : (GetElementCount() - 1));
-			flag = true;
+			newIndex = loopingCarousel ? GetElementCount() - 1 : 0;
+			pastEnd = true;
 		}
-		else if (num > GetElementCount() - 1)
+		else if (newIndex > GetElementCount() - 1)
 		{
-			num = ((!loopingCarousel) ? (GetElementCount() - 1) : 0);
-			flag = true;
+			newIndex = loopingCarousel ? 0 : GetElementCount() - 1;
+			pastEnd = true;
 		}
-		if (flag && !loopingCarousel)
+		if (pastEnd && !loopingCarousel)
 		{
 			Velocity = 0f;
 			Factor = 1f;
@@ -262,18 +262,17 @@ public abstract class CarouselBase : BasePanel
 		CurrentTweenTime = 0f;
 		// Once the index has changed, later drags no longer count as the first drag since idle.
 		bFirstDragAfterIdle = false;
-		UpdateMenu(num);
+		UpdateMenu(newIndex);
 	}
 
 	private void UpdateTweeners(bool GoLeft, float Factor)
 	{
-		List<UITweener> list = new List<UITweener>();
-		list = ((!GoLeft) ? GoingRightTweeners : GoingLeftTweeners);
-		if (list != null)
+		List<UITweener> tweeners = GoLeft ? GoingLeftTweeners : GoingRightTweeners;
+		if (tweeners != null)
 		{
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < tweeners.Count; i++)
 			{
-				list[i].Sample(this.Factor, true);
+				tweeners[i].Sample(this.Factor, true);
 			}
 		}
 	}
@@ -291,17 +290,17 @@ public abstract class CarouselBase : BasePanel
 		{
 			// The vertical delta is negated so that dragging up advances the carousel the same way
 			// dragging left does.
-			deltaPosition = 0f - Delta.y;
+			deltaPosition = -Delta.y;
 			factorCorrection = VerticalFactorCorrection;
 		}
-		bool flag = true;
+		bool canDrag = true;
 		// Without looping, a drag past the first or last element is ignored once the animation has
 		// settled there (Factor above 0.99).
 		if (!loopingCarousel && ((deltaPosition < 0f && SelectedElementIndex >= GetElementCount() - 1 && bIsGoingLeft) || (deltaPosition > 0f && SelectedElementIndex <= 0 && !bIsGoingLeft)) && Factor > 0.99f)
 		{
-			flag = false;
+			canDrag = false;
 		}
-		if (flag)
+		if (canDrag)
 		{
 			CarouselState = CarouselStates.CS_Sliding;
 			// DragDelta is a fraction of one step. At correction 1, a 71-unit drag gives 71 / 355
@@ -309,19 +308,19 @@ public abstract class CarouselBase : BasePanel
 			DragDelta = Mathf.Abs(deltaPosition) * factorCorrection / TweenDisplacementFactor;
 			// Velocity is measured in steps per second and carries on as inertia after release.
 			Velocity = DragDelta / Time.deltaTime;
-			bool flag2 = deltaPosition < 0f;
+			bool dragsLeft = deltaPosition < 0f;
 			// On a reversal, or on the first drag from idle, progress is mirrored (0.3 becomes
 			// 0.7) because the other direction's tweens are now sampled. On a reversal the index
 			// also steps back, undoing the earlier advance.
-			if (flag2 != bIsGoingLeft || bFirstDragAfterIdle)
+			if (dragsLeft != bIsGoingLeft || bFirstDragAfterIdle)
 			{
 				Factor = 1f - Factor;
 				if (!bFirstDragAfterIdle)
 				{
-					GoToNextIndex((!bIsGoingLeft) ? 1 : (-1));
+					GoToNextIndex(bIsGoingLeft ? -1 : 1);
 				}
 			}
-			bIsGoingLeft = flag2;
+			bIsGoingLeft = dragsLeft;
 			bIsDragging = true;
 			bIsDragDelta = false;
 		}
@@ -352,14 +351,14 @@ public abstract class CarouselBase : BasePanel
 		while (Factor > 1f)
 		{
 			Factor -= 1f;
-			GoToNextIndex(bIsGoingLeft ? 1 : (-1));
+			GoToNextIndex(bIsGoingLeft ? 1 : -1);
 			ComputeInertia(ref Velocity, 0f, Velocity * 2f);
 		}
 		if (Velocity > 0f)
 		{
 			// Above 1 step/s the braking is proportional to velocity; below that it is a constant
 			// 3 per second. Holding the press brakes almost at once.
-			Velocity -= Time.deltaTime * ((!bIsPlayerStopped) ? (3f * ((!(Velocity > 1f)) ? 1f : Velocity)) : 10000f);
+			Velocity -= Time.deltaTime * (bIsPlayerStopped ? 10000f : 3f * (Velocity > 1f ? Velocity : 1f));
 		}
 		if (Velocity < 0.005f)
 		{
@@ -395,7 +394,7 @@ public abstract class CarouselBase : BasePanel
 			if (Factor == 0f)
 			{
 				Factor = 1f;
-				GoToNextIndex((!bIsGoingLeft) ? 1 : (-1));
+				GoToNextIndex(bIsGoingLeft ? -1 : 1);
 			}
 			// While the player holds the press, the carousel stays in the sliding state.
 			if (!bIsPlayerStopped)
@@ -406,13 +405,13 @@ public abstract class CarouselBase : BasePanel
 		UpdateTweeners(bIsGoingLeft, Factor);
 	}
 
-	private void ComputeInertia(ref float v0, float v1, float Ine)
+	private void ComputeInertia(ref float value, float target, float timeConstant)
 	{
-		float num = Time.deltaTime;
-		// Ine acts as a time constant in seconds, floored at half a frame. When Ine is one frame,
-		// v0 becomes (0.5·v0 + v1) / 1.5. At the floor, v0 jumps straight to v1.
-		float num2 = Mathf.Max(Ine, 0.5f * num) / num;
-		v0 = (v0 * (num2 - 0.5f) + v1) / (num2 + 0.5f);
+		float deltaTime = Time.deltaTime;
+		// The time constant is in seconds, floored at half a frame. When it is one frame, value
+		// becomes (0.5·value + target) / 1.5. At the floor, value jumps straight to target.
+		float frames = Mathf.Max(timeConstant, 0.5f * deltaTime) / deltaTime;
+		value = (value * (frames - 0.5f) + target) / (frames + 0.5f);
 	}
 
 	public void Pressing(bool Pressing)

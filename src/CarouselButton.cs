@@ -25,19 +25,18 @@ public abstract class CarouselButton : MenuButton
 		ScalableParent.transform.localRotation = Quaternion.identity;
 		// Children are collected first because reparenting them during the loop would change the
 		// child indexes.
-		List<Transform> list = new List<Transform>();
-		Transform transform = null;
+		List<Transform> children = new List<Transform>();
 		for (int i = 0; i < base.transform.childCount; i++)
 		{
-			transform = base.transform.GetChild(i);
-			if (transform != ScalableParent.transform)
+			Transform child = base.transform.GetChild(i);
+			if (child != ScalableParent.transform)
 			{
-				list.Add(transform);
+				children.Add(child);
 			}
 		}
-		for (int j = 0; j < list.Count; j++)
+		for (int j = 0; j < children.Count; j++)
 		{
-			list[j].parent = ScalableParent.transform;
+			children[j].parent = ScalableParent.transform;
 		}
 	}
 
@@ -79,7 +78,7 @@ public abstract class CarouselButton : MenuButton
 		{
 			if (activate)
 			{
-				ScalableParent.transform.localScale = new Vector3(1f, 1f, 1f);
+				ScalableParent.transform.localScale = Vector3.one;
 			}
 			else
 			{

@@ -55,7 +55,7 @@ public class CreditsScrollingLabel : MonoBehaviour
 	public virtual void SetItem(string Text, CreditsItemDesc Desc)
 	{
 		// Without a UILabel component, SetItem does nothing and the label never starts scrolling.
-		if ((bool)Label)
+		if (Label)
 		{
 			Label.text = Text;
 			// FontSize is applied as a transform scale, not as a font setting.

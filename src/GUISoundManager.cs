@@ -36,7 +36,7 @@ public class GUISoundManager
 		Sources = Parent.GetComponents<AudioSource>();
 		for (int j = 0; j < Sources.Length; j++)
 		{
-			if ((bool)Sources[j])
+			if (Sources[j])
 			{
 				Sources[j].bypassEffects = true;
 				Sources[j].loop = false;
@@ -47,15 +47,14 @@ public class GUISoundManager
 
 	public void AddSounds(Dictionary<string, string> SoundsList)
 	{
-		AudioClip value = null;
-		foreach (KeyValuePair<string, string> sounds in SoundsList)
+		foreach (KeyValuePair<string, string> sound in SoundsList)
 		{
-			value = (AudioClip)Resources.Load(sounds.Value);
-			if (value != null)
+			AudioClip clip = (AudioClip)Resources.Load(sound.Value);
+			if (clip != null)
 			{
 				// Dictionary.Add throws on a duplicate name. Clips that fail to load are skipped
 				// silently.
-				Sounds.Add(sounds.Key, value);
+				Sounds.Add(sound.Key, clip);
 			}
 		}
 	}

@@ -181,7 +181,7 @@ public class HUDManager : MonoBehaviour
     //-------------------------------------------------
     internal void SetOverlaysVisible(bool a_bHideUseless)
     {
-        ShowPanel((GameObject)null);
+        ShowPanel(null);
 
         if (MenuButton)
             MenuButton.SetActive(false);

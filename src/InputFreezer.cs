@@ -17,10 +17,9 @@ public class InputFreezer : MonoBehaviour
 	/// </summary>
 	protected virtual void Awake()
 	{
-		IInputFreezerWidget[] componentsInChildren = GetComponentsInChildren<IInputFreezerWidget>();
-		foreach (IInputFreezerWidget inputFreezerWidget in componentsInChildren)
+		foreach (IInputFreezerWidget widget in GetComponentsInChildren<IInputFreezerWidget>())
 		{
-			inputFreezerWidget.SetPanel(this);
+			widget.SetPanel(this);
 		}
 	}
 

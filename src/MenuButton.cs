@@ -32,10 +32,10 @@ public class MenuButton : MonoBehaviour, IInputFreezerWidget
 
 	protected virtual void Start()
 	{
-		UIButton component = base.gameObject.GetComponent<UIButton>();
-		if ((bool)component)
+		UIButton button = base.gameObject.GetComponent<UIButton>();
+		if (button)
 		{
-			component.isEnabled = !Inactive;
+			button.isEnabled = !Inactive;
 		}
 	}
 
@@ -43,11 +43,11 @@ public class MenuButton : MonoBehaviour, IInputFreezerWidget
 	{
 		// Clicks are ignored while navigation is locked, while loading, or while the panel is
 		// frozen. A button with no panel checks only the first two.
-		if (MenuRoot.CanNavigate && !LoadingMgr.IsLoadingInProgress && (!(panel != null) || !panel.IsFrozen))
+		if (MenuRoot.CanNavigate && !LoadingMgr.IsLoadingInProgress && (panel == null || !panel.IsFrozen))
 		{
 			// The freeze happens before sending, so this click still goes through but later clicks
 			// in the panel are ignored.
-			if (isExclusive && (bool)panel)
+			if (isExclusive && panel)
 			{
 				panel.Freeze();
 			}
@@ -74,7 +74,7 @@ public class MenuButton : MonoBehaviour, IInputFreezerWidget
 
 	public void SetLabel(string NewLabel)
 	{
-		if ((bool)FirstLabel)
+		if (FirstLabel)
 		{
 			FirstLabel.text = NewLabel;
 		}
@@ -82,7 +82,7 @@ public class MenuButton : MonoBehaviour, IInputFreezerWidget
 
 	public void SetSprite(string NewSprite)
 	{
-		if ((bool)SecondSprite)
+		if (SecondSprite)
 		{
 			SecondSprite.spriteName = NewSprite;
 		}
@@ -90,7 +90,7 @@ public class MenuButton : MonoBehaviour, IInputFreezerWidget
 
 	public void SetStatusSprite(bool active)
 	{
-		if ((bool)SecondSprite)
+		if (SecondSprite)
 		{
 			if (active)
 			{
@@ -112,15 +112,15 @@ public class MenuButton : MonoBehaviour, IInputFreezerWidget
 	{
 		// Inactive turns off both the UIButton and the Collider, so the button looks disabled and
 		// also receives no clicks.
-		UIButton component = base.gameObject.GetComponent<UIButton>();
-		if ((bool)component)
+		UIButton button = base.gameObject.GetComponent<UIButton>();
+		if (button)
 		{
-			component.isEnabled = !Inactive;
+			button.isEnabled = !Inactive;
 		}
-		Collider component2 = base.gameObject.GetComponent<Collider>();
-		if ((bool)component2)
+		Collider buttonCollider = base.gameObject.GetComponent<Collider>();
+		if (buttonCollider)
 		{
-			component2.enabled = !Inactive;
+			buttonCollider.enabled = !Inactive;
 		}
 	}
 

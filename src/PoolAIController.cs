@@ -35,8 +35,8 @@ public class PoolAIController : MonoBehaviour, IRaceController {
 		Recovering 	= 2 // Recovery after a boost
 	}
 	
-	private float mActionTimer; // Tells how long the recovery lasts.
-	private float mRecoveryTimer; // Tells how long the boost lasts
+	private float mRecoveryTimer; // Tells how long the recovery lasts.
+	private float mBoostTimer; // Tells how long the boost lasts
 	private AIState mActionState = AIState.Idle;
 	private GameObject mPlayer;
 			
@@ -56,22 +56,21 @@ public class PoolAIController : MonoBehaviour, IRaceController {
 	// Update is called once per frame
 	void Update () {
 	
-		// The cycle runs Idle to Boosting to Recovering and back to Idle. mRecoveryTimer times the
-		// boost and mActionTimer times the recovery.
+		// The cycle runs Idle to Boosting to Recovering and back to Idle.
 		if (mActionState == AIState.Boosting) {
 					
-			mRecoveryTimer += Time.deltaTime;
+			mBoostTimer += Time.deltaTime;
 				
 			// Did the boost end ?
-			if ( mRecoveryTimer >= mBoostDuration) {
+			if ( mBoostTimer >= mBoostDuration) {
 				
 				StartRecovering();
 			}
 		}
 		else if ( mActionState == AIState.Recovering) {
-			mActionTimer += Time.deltaTime;
+			mRecoveryTimer += Time.deltaTime;
 			
-			if (mActionTimer >= mRecoveryTime) {
+			if (mRecoveryTimer >= mRecoveryTime) {
 			
 				StopRecovering();
 			}
@@ -125,7 +124,7 @@ public class PoolAIController : MonoBehaviour, IRaceController {
 		
 		mBoostCount--;
 		
-		mRecoveryTimer = 0.0f;
+		mBoostTimer = 0.0f;
 		
 		SendMessage("UpdateSpeed", mBoostedSpeed);
 	}
@@ -135,7 +134,7 @@ public class PoolAIController : MonoBehaviour, IRaceController {
 		
 		mActionState = AIState.Recovering;
 		
-		mActionTimer = 0.0f;
+		mRecoveryTimer = 0.0f;
 		
 		SendMessage("UpdateSpeed", mCurrentSpeed);
 		

@@ -8,12 +8,12 @@ public class TipData
 
 	public int nbDisplayedLeft;
 
-	public TipData(int p, string text, string picture)
+	public TipData(int priority, string text, string picture)
 	{
-		Priority = p;
+		Priority = priority;
 		TipTextID = text;
 		PictureName = picture;
 		// The remaining-display count starts out equal to the priority.
-		nbDisplayedLeft = p;
+		nbDisplayedLeft = priority;
 	}
 }
