@@ -512,8 +512,8 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IRaceStateManager
         var profile = ServiceLocator<GameContext>.Instance.GlobalDataMgr.GetGameModeProgress();
         var gameMode = ServiceLocator<GameContext>.Instance.GameModeMgr.GetCurrentGameModeName();
 
-        var gameMoveData = profile.BuyDataMap[gameMode];
-        var bestTime = gameMoveData.lBuyData;
+        var gameModeData = profile.BuyDataMap[gameMode];
+        var bestTime = gameModeData.lBuyData;
         
         if(!bestTime.time.Equals(string.Empty))
         {
@@ -525,7 +525,7 @@ abstract class ARaceGame : MSAGameMode, IFinishLineCallBack, IRaceStateManager
         }
 
         isNewHighScore = true;
-        gameMoveData.lBuyData = new GameModeRecord(finishTime.ToString(CultureInfo.InvariantCulture), racePlace);
+        gameModeData.lBuyData = new GameModeRecord(finishTime.ToString(CultureInfo.InvariantCulture), racePlace);
         ServiceLocator<GameContext>.Instance.GlobalDataMgr.SynchronizeSaveData();
     }
     /// <summary>

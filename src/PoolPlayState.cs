@@ -60,13 +60,13 @@ class PoolPlayState : GamePlayState, IFinishLineCallBack
 
         if (raceTriggered)
         {
-            return 1004;
+            return (int)GameMode.TRANSITION.TERMINATED;
         }
         else 
         {
             UpdatePlayerPlace();
             raceGameMode.ShowRanking(myRank);
-            return 1002;
+            return (int)GameMode.TRANSITION.RUNNING;
         }
     }
 

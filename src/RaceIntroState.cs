@@ -82,7 +82,7 @@ class RaceIntroState : IntroState
         curTimer += Time.deltaTime;
         if (IsIntroFinished())
         {
-            return 1002;
+            return (int)GameMode.TRANSITION.RUNNING;
         }
         else
         {

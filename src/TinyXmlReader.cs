@@ -171,7 +171,7 @@ public class TinyXmlReader
     {
         if (m_OnceFlushStart)
         {
-            bool bRes = Read();
+            Read();
         }
 
         if (currentTag.CompareTo(a_tag) == 0 && isOpenTag == true)
@@ -189,10 +189,7 @@ public class TinyXmlReader
     //-----------------------------------------------
     internal bool ReadUntilEnd(string a_tag)
     {
-        bool r = false;
-        r = !ReadUntil(a_tag);
-
-        return r;
+        return !ReadUntil(a_tag);
     }
 
     //-----------------------------------------------
@@ -200,7 +197,7 @@ public class TinyXmlReader
     {
         if (m_OnceFlushStart)
         {
-            bool bRes = Read();
+            Read();
         }
 
         string result = string.Empty;
@@ -228,7 +225,7 @@ public class TinyXmlReader
     {
         if (m_OnceFlushStart)
         {
-            bool bRes = Read();
+            Read();
         }
         string result = string.Empty;
 
@@ -245,7 +242,7 @@ public class TinyXmlReader
             return false;
         }
 
-        bool finalRes = ReadUntil(a_tag);
+        ReadUntil(a_tag);
 
         return int.TryParse(result, out a_value);
     }
@@ -270,7 +267,7 @@ public class TinyXmlReader
             return false;
         }
 
-        bool finalRes = ReadUntil(a_tag);
+        ReadUntil(a_tag);
 
         return float.TryParse(result, NumberStyles.Float, CultureInfo.InvariantCulture, out a_value);
     }
@@ -301,9 +298,9 @@ public class TinyXmlReader
 
         bool bOk = int.TryParse(result, out resultInt);
 
-        a_value = (resultInt == 1) ? true : false;
+        a_value = resultInt == 1;
 
-        bool hr_ok = ReadUntil(a_tag);
+        ReadUntil(a_tag);
 
         return bOk;
     }
